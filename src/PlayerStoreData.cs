@@ -1786,9 +1786,9 @@ public class PlayerStoreData
         result.gunID = SelectedChar.outfit.currentGunID;
         // The current gun must be owned and not a trial copy, since GetGun returns null otherwise.
         result.gunGrade = GetGun(SelectedChar.outfit.currentGunID).grade;
-        result.InnateLevel = new int[6];
+        result.innateLevel = new int[6];
         for (int index = 0; index < 6; index++) {
-            result.InnateLevel[index] = GetInnateLvl(CsConst.INNATE_BASEID + index + 1);
+            result.innateLevel[index] = GetInnateLvl(CsConst.INNATE_BASEID + index + 1);
         }
         return result;
     }

@@ -12,7 +12,7 @@ namespace VelteLix
     {
         public string TaskName;
         public int TaskIcon=1;
-        public NotifyType Type;
+        public TaskType Type;
         public int CurCount;
         public int ObjectCount;
         public int Gold = 999999;

@@ -27,8 +27,9 @@ namespace UnityEngine
 
         internal bool HasMethod(string name) { return Methods(GetType(), name).Length > 0; }
 
-        // Calls the named method if the script has it; an IEnumerator result runs as a coroutine.
-        internal bool Message(string name, object arg, bool hasArg)
+        // Calls the named method if the script has it; an IEnumerator result runs as a coroutine,
+        // except for Invoke, which (as in Unity) only calls the method.
+        internal bool Message(string name, object arg, bool hasArg, bool coroutine = true)
         {
             MethodInfo[] ms = Methods(GetType(), name);
             if (ms.Length == 0) return false;
@@ -37,7 +38,7 @@ namespace UnityEngine
             ParameterInfo[] ps = m.GetParameters();
             object[] args = ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
             object result = Player.Guard(() => m.Invoke(this, args));
-            if (result is IEnumerator e) StartCoroutine(e);
+            if (coroutine && result is IEnumerator e) StartCoroutine(e);
             return true;
         }
 

@@ -66,7 +66,7 @@ namespace UnityEngine
                 List<PendingInvoke> dueInvokes = invokes.Where(i => Due(i.due)).ToList();
                 invokes.RemoveAll(i => Due(i.due));
                 foreach (PendingInvoke inv in dueInvokes)
-                    if (inv.owner) inv.owner.Message(inv.method, null, false);
+                    if (inv.owner) inv.owner.Message(inv.method, null, false, false);
                 foreach (Coroutine c in coroutines.ToArray())
                     if (!c.done && c.Ready()) c.Step();
                 coroutines.RemoveAll(c => c.done);

@@ -1,0 +1,66 @@
+using UnityEngine;
+using VelteLix;
+
+/// <summary>
+/// Payment支付SDK：支付请求交给安卓Activity的payment，
+/// 手机支付完后回调本对象(PaymentPayAgent)的PayResult("结果码&商品码")
+/// </summary>
+public class PaymentPayAgent : MonoBehaviour
+{
+    private const string PHONE_PAYMENT_SUCCESS = "2000";
+    private const string PHONE_PAYMENT_FAILURE = "4000";
+    private const string PHONE_PAYMENT_CANCEL = "3000";
+    public static event OnAppPaySuccess OnPaymentSuccess;
+    public static event OnAppPayFaild OnPaymentFaild;
+    public static event OnAppPayCanceled OnPaymentCancel;
+
+    void Start()
+    {
+        CommonFunction.getMobilePhoneType();
+        if (GlobalPlayerInfo.instance.payChannelOnlyPay != IAPPlugin.Payment)
+        {
+            gameObject.SetActive(false);
+            return;
+        }
+        DontDestroyOnLoad(gameObject);
+        StoryModule.instance.show();
+    }
+
+    public void PayMoneyByPaymentSdk(string moneys, string intro)
+    {
+        Debug.Log("PayMoneyByPaymentSdk:" + moneys + "          " + intro);
+        CommonFunction.CallAndroidMethod("payment", moneys, intro);
+    }
+
+    /// <summary>
+    /// 支付回调
+    /// </summary>
+    /// <param name="code">2000-支付成功 4000-支付失败 3000-支付取消，"&"后为商品码</param>
+    public void PayResult(string code)
+    {
+        string[] arr = code.Split('&');
+        code = arr[0];
+        string itemCode = arr.Length >= 2 ? arr[1] : string.Empty;
+        Debug.Log("PayResult: code:" + code + " itemCode:" + itemCode);
+        GameData.currentCode = itemCode;
+
+        switch (code)
+        {
+            case PHONE_PAYMENT_SUCCESS:
+                if (OnPaymentSuccess != null) OnPaymentSuccess();
+                break;
+            case PHONE_PAYMENT_FAILURE:
+                if (OnPaymentFaild != null) OnPaymentFaild();
+                break;
+            case PHONE_PAYMENT_CANCEL:
+                if (OnPaymentCancel != null) OnPaymentCancel();
+                break;
+        }
+    }
+
+    public void GameBack(string game)
+    {
+        Debug.Log("GameBack=" + game);
+        if (OnPaymentCancel != null) OnPaymentCancel();
+    }
+}

@@ -1,0 +1,8 @@
+namespace VelteLix
+{
+	public enum ConversionItemType
+	{
+		BUY_DIAMOND,
+		BUY_GOLD
+	}
+}

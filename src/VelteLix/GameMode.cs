@@ -1,0 +1,10 @@
+namespace VelteLix
+{
+	public enum GameMode
+	{
+		SingleMission,
+		EndlessChallenge,
+		LANGame,
+		InterGame
+	}
+}

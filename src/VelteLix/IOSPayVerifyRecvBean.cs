@@ -1,0 +1,10 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// Answer of "iosPayVerifyInfo".
+	/// </summary>
+	public class IOSPayVerifyRecvBean : RecvBeanBase
+	{
+		public string GoodsId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace VelteLix
+{
+	public enum ShopCategory
+	{
+		Weapon,
+		Innate
+	}
+}
