@@ -57,7 +57,9 @@ public static class Program
         switch (words[0])
         {
             case "click":
-                GameObject go = words.Length > 1 ? GameObject.Find(words[1]) : null;
+                // "click NAME N" clicks the Nth object on screen of that name (the shop's rows share one).
+                int nth = words.Length > 2 ? int.Parse(words[2]) : 1;
+                GameObject go = words.Length > 1 ? Player.Objects.Where(g => g.activeInHierarchy && g.name == words[1]).Skip(nth - 1).FirstOrDefault() : null;
                 if (go == null) Console.WriteLine("> nothing on screen is named " + (words.Length > 1 ? words[1] : "''"));
                 else go.SendMessage("OnClick");
                 break;
@@ -78,7 +80,7 @@ public static class Program
                 Screen();
                 break;
             default:
-                Console.WriteLine("> commands: click NAME | send OBJECT METHOD [ARG] | key Escape | tap | wait SECONDS | screen");
+                Console.WriteLine("> commands: click NAME [N] | send OBJECT METHOD [ARG] | key Escape | tap | wait SECONDS | screen");
                 break;
         }
     }
@@ -92,7 +94,7 @@ public static class Program
             UILabel label = go.GetComponent<UILabel>();
             UISprite sprite = go.GetComponent<UISprite>();
             if (go.GetComponent<UIPanel>() != null) Console.WriteLine(">  panel  " + go.name);
-            if (go.GetComponent<UIButton>() != null) Console.WriteLine(">   button " + go.name);
+            if (go.GetComponent<UIButton>() != null || go.GetComponent<UIEventListener>() != null) Console.WriteLine(">   button " + go.name);
             if (label != null && label.enabled && label.alpha > 0 && !string.IsNullOrEmpty(label.text)) Console.WriteLine(">   label  " + go.name + ": " + label.text.Replace("\n", " / "));
             if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) Console.WriteLine(">   sprite " + go.name + ": " + sprite.spriteName);
         }
