@@ -19,6 +19,11 @@ public class BattleSceneManager : MonoBehaviour
     {
         GameData.battleSceneManager = this;
         SceneTalkManager.instance.isBattleFinished = false;
+        // 本场战斗的地图(选关时记在 GlobalPlayerInfo), 复活等按它的玩法处理
+        if (GlobalPlayerInfo.instance != null)
+        {
+            CommonFunction.currentMapID = GlobalPlayerInfo.instance.currentMapID;
+        }
     }
 
     /// <summary>

@@ -18,6 +18,7 @@ public class IOSIAPAgent : MonoBehaviour
             return;
         }
         DontDestroyOnLoad(gameObject);
+        StoryModule.instance.show();
     }
 
     /// <summary>

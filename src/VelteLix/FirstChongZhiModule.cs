@@ -43,9 +43,9 @@ namespace VelteLix
             initWindow("FirstChongZhiView");
             _root = view as FirstChongZhiView;
             _root.layer = MonoUIInterface.TopLayer;
-            _root.Label.text = StaticGameScripts.GetSceneScript("GiftName").GetScript("RechageGiftDes");
-            _root.addEvent(_root.btn_Close, Events.MOUSE_CLICK, new Dispatcher.Method(closeClick));
-            _root.addEvent(_root.btn_Buy, Events.MOUSE_CLICK, new Dispatcher.Method(buyClick));
+            _root.ShouChongDesLabel.text = StaticGameScripts.GetSceneScript("GiftName").GetScript("RechageGiftDes");
+            _root.addEvent(_root.btn_CloseShouChong, Events.MOUSE_CLICK, new Dispatcher.Method(closeClick));
+            _root.addEvent(_root.btn_GetShouChong, Events.MOUSE_CLICK, new Dispatcher.Method(buyClick));
             return true;
         }
 

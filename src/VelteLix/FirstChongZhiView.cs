@@ -5,8 +5,8 @@ namespace VelteLix
     /// </summary>
     public class FirstChongZhiView : MonoUIInterface
     {
-        public UIButton btn_Close;
-        public UIButton btn_Buy;
-        public UILabel Label;
+        public UIButton btn_CloseShouChong;
+        public UIButton btn_GetShouChong;
+        public UILabel ShouChongDesLabel;
     }
 }

@@ -50,9 +50,9 @@ namespace VelteLix
             initWindow("GiftTaskView");
             _root = view as GiftTaskView;
             _root.layer = MonoUIInterface.TopLayer;
-            _root.Label.text = StaticGameScripts.GetSceneScript("GiftName").GetScript("GiftDes");
-            _root.addEvent(_root.btn_Close, Events.MOUSE_CLICK, new Dispatcher.Method(closeClick));
-            _root.addEvent(_root.btn_Buy, Events.MOUSE_CLICK, new Dispatcher.Method(buyClick));
+            _root.GiftDesLabel.text = StaticGameScripts.GetSceneScript("GiftName").GetScript("GiftDes");
+            _root.addEvent(_root.btn_CloseGift, Events.MOUSE_CLICK, new Dispatcher.Method(closeClick));
+            _root.addEvent(_root.btn_BuyGift, Events.MOUSE_CLICK, new Dispatcher.Method(buyClick));
             return true;
         }
 

@@ -5,8 +5,8 @@ namespace VelteLix
     /// </summary>
     public class GiftTaskView : MonoUIInterface
     {
-        public UIButton btn_Close;
-        public UIButton btn_Buy;
-        public UILabel Label;
+        public UIButton btn_CloseGift;
+        public UIButton btn_BuyGift;
+        public UILabel GiftDesLabel;
     }
 }

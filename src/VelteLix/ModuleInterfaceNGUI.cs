@@ -4,7 +4,7 @@ namespace VelteLix
 {
 	/// <summary>
 	/// 用 new 创建的界面模块（单例跟着整个游戏），initWindow 实例化预设 UI/界面名 并绑定它的 NUIInterface。
-	/// 界面常驻（DontDestroyOnLoad），先隐藏，show 才显示；send 把请求发给服务器。
+	/// 界面常驻（DontDestroyOnLoad），先隐藏，show 才显示；send 把请求发给服务器，发不出时只记日志。
 	/// </summary>
 	public class ModuleInterfaceNGUI
 	{
@@ -38,7 +38,14 @@ namespace VelteLix
 
 		public void send(OrderBeanInterface bean)
 		{
-			GameData.socket.send(bean);
+			try
+			{
+				GameData.socket.send(bean);
+			}
+			catch (System.Exception e)
+			{
+				Debug.Log(e.Message + "\n" + e.StackTrace);
+			}
 		}
 	}
 }

@@ -49,9 +49,9 @@ namespace VelteLix
             initWindow("SlayerGiftView");
             _root = view as SlayerGiftView;
             _root.layer = MonoUIInterface.TopLayer;
-            _root.Label.text = StaticGameScripts.GetSceneScript("GiftName").GetScript("SlayerGiftDes");
-            _root.addEvent(_root.btn_Close, Events.MOUSE_CLICK, new Dispatcher.Method(closeClick));
-            _root.addEvent(_root.btn_Buy, Events.MOUSE_CLICK, new Dispatcher.Method(buyClick));
+            _root.SlayerDesLabel.text = StaticGameScripts.GetSceneScript("GiftName").GetScript("SlayerGiftDes");
+            _root.addEvent(_root.btn_CloseSlayer, Events.MOUSE_CLICK, new Dispatcher.Method(closeClick));
+            _root.addEvent(_root.btn_BuySlayer, Events.MOUSE_CLICK, new Dispatcher.Method(buyClick));
             return true;
         }
 
@@ -122,7 +122,9 @@ namespace VelteLix
             PlayerStoreData.Instance.SaveData();
 
             closeClick(null);
-            SelectHeroModule.instance.initShowHero(PlayerStoreData.Instance.selectedCharID);
+            // 选英雄界面不在时(如主菜单)不用刷新英雄
+            if (SelectHeroModule.instance != null)
+                SelectHeroModule.instance.initShowHero(PlayerStoreData.Instance.selectedCharID);
         }
     }
 }

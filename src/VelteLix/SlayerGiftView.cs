@@ -5,8 +5,8 @@ namespace VelteLix
     /// </summary>
     public class SlayerGiftView : MonoUIInterface
     {
-        public UIButton btn_Close;
-        public UIButton btn_Buy;
-        public UILabel Label;
+        public UIButton btn_CloseSlayer;
+        public UIButton btn_BuySlayer;
+        public UILabel SlayerDesLabel;
     }
 }

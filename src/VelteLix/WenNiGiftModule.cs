@@ -49,9 +49,9 @@ namespace VelteLix
             initWindow("WenNiGiftView");
             _root = view as WenNiGiftView;
             _root.layer = MonoUIInterface.TopLayer;
-            _root.Label.text = StaticGameScripts.GetSceneScript("GiftName").GetScript("WenNiGiftDes");
-            _root.addEvent(_root.btn_Close, Events.MOUSE_CLICK, new Dispatcher.Method(closeClick));
-            _root.addEvent(_root.btn_Buy, Events.MOUSE_CLICK, new Dispatcher.Method(buyClick));
+            _root.WenNiDesLabel.text = StaticGameScripts.GetSceneScript("GiftName").GetScript("WenNiGiftDes");
+            _root.addEvent(_root.btn_CloseWenNi, Events.MOUSE_CLICK, new Dispatcher.Method(closeClick));
+            _root.addEvent(_root.btn_BuyWenNi, Events.MOUSE_CLICK, new Dispatcher.Method(buyClick));
             return true;
         }
 
@@ -124,7 +124,9 @@ namespace VelteLix
             PlayerStoreData.Instance.SaveData();
 
             closeClick(null);
-            SelectHeroModule.instance.initShowHero(PlayerStoreData.Instance.selectedCharID);
+            // 选英雄界面不在时(如主菜单)不用刷新英雄
+            if (SelectHeroModule.instance != null)
+                SelectHeroModule.instance.initShowHero(PlayerStoreData.Instance.selectedCharID);
         }
     }
 }

@@ -5,8 +5,8 @@ namespace VelteLix
     /// </summary>
     public class WenNiGiftView : MonoUIInterface
     {
-        public UIButton btn_Close;
-        public UIButton btn_Buy;
-        public UILabel Label;
+        public UIButton btn_CloseWenNi;
+        public UIButton btn_BuyWenNi;
+        public UILabel WenNiDesLabel;
     }
 }

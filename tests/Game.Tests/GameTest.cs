@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     Process server;
+    string ownDevice;
 
     protected GameTest()
     {
@@ -27,12 +28,28 @@ public abstract class GameTest : IDisposable
         Player.Reset();
         Player.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         ForgetSave();
+        // What lives as long as the process starts again, as in a new process.
+        GameData.buyTypeGlobal = BuyType.Null;
+        typeof(RankModule).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(FightRankDataManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GameConstants.ServerPort = FreePort();
         GameData.socket = new GameSocket();
     }
 
+    /// <summary>The player moves to another device that the server's records know (the id is read once; it is put back after the test).</summary>
+    protected void UseDevice(string id)
+    {
+        ownDevice = GameData.DeviceID;
+        GameData.DeviceID = id;
+    }
+
     public virtual void Dispose()
     {
+        if (ownDevice != null) GameData.DeviceID = ownDevice;
+        // The shop leaves the channel's static pay events in OnDestroy, reading GlobalPlayerInfo,
+        // which Player.Reset may destroy first: the shop goes before it.
+        foreach (GameObject go in Player.Objects.Where(g => g.GetComponent<BattleConversionModule>() != null))
+            UnityEngine.Object.DestroyImmediate(go);
         Player.Reset();
         if (server != null && !server.HasExited) server.Kill();
         try { Directory.Delete(dataDir, true); } catch (IOException) { }
@@ -49,6 +66,22 @@ public abstract class GameTest : IDisposable
     {
         Scenes.Start(channel);
         Run(0.2f);
+    }
+
+    /// <summary>Boots and lets the story play through to the main menu.</summary>
+    protected static void ToMainMenu(IAPPlugin channel = IAPPlugin.None)
+    {
+        Scenes.Start(channel);
+        // The story lasts 13 seconds, and some channels show the company two seconds first.
+        Run(16);
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+    }
+
+    /// <summary>A handler that an NGUI button calls by name on the menu's EventHandleFunction.</summary>
+    protected static void Menu(string handler)
+    {
+        GameObject.Find("EventHandleFunction").SendMessage(handler);
+        Run(0.1f);
     }
 
     protected static void Run(float seconds, float step = 0.1f)

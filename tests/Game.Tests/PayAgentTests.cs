@@ -1,0 +1,69 @@
+using System.Linq;
+using UnityEngine;
+using VelteLix;
+using Xunit;
+
+/// <summary>Each pay channel that the diamond shop routes: the pay call on the phone and the result codes of its agent.</summary>
+public class PayAgentTests : GameTest
+{
+    /// <summary>Buys the 70-diamond pack (through the recharge alert where the channel shows it).</summary>
+    static void Buy()
+    {
+        ShopTests.ClickPack(2);
+        GameObject alert = GameObject.Find("RechargeAlertView");
+        if (alert != null && alert.activeInHierarchy) Click("btn_Buy");
+    }
+
+    // answer: the phone's message, {0} the result code, {1} the order number the pay call gave the phone.
+    [Theory]
+    [InlineData(IAPPlugin.NbPay, "I91MobileAgent", "payment(103,", "{0}&103")]
+    [InlineData(IAPPlugin.YinBeiKe, "YinBeiKePayAgent", "payment(1003,", "{0}&1003&C10")]
+    [InlineData(IAPPlugin.YiXun, "YiXunPayAgent", "payment(2003,", "{0}&2003")]
+    [InlineData(IAPPlugin.WeiPai, "WeiPaiPayAgent", "payment(3003,", "{0}&3003")]
+    [InlineData(IAPPlugin.LeDong, "LeDongPayAgent", "payment(4003,", "{0}&4003")]
+    [InlineData(IAPPlugin.Payment, "PaymentPayAgent", "payment(diamond_3,", "{0}&diamond_3")]
+    [InlineData(IAPPlugin.AndriodAppPay, "IMmAppPayAgent", "phonemePayment(30000800000103,", "{0}&30000800000103")]
+    [InlineData(IAPPlugin.UnicomPay, "UnicomPayAgent", "payment(003,", "{0}&90003")]
+    [InlineData(IAPPlugin.Unicom3Pay, "Unicom3PayAgent", "payment(003,", "{0}&90003")]
+    [InlineData(IAPPlugin.EgamePay, "EgamePayAgent", "payment(TOOL3,", "{0}&TOOL3")]
+    [InlineData(IAPPlugin.Egame3Pay, "Egame3PayAgent", "payment(TOOL3,", "{0}&TOOL3")]
+    [InlineData(IAPPlugin.MobileMMPay, "MobileMMPayAgent", "payment(30000800000003,", "{0}&30000800000003")]
+    [InlineData(IAPPlugin.MobileJDPay, "MobileJDPayAgent", "payment(003,", "{0}&003")]
+    [InlineData(IAPPlugin.XiaoMiPay, "XiaoMiSDK", "miPayment(5003,", "{0}{1}&5003")]
+    [InlineData(IAPPlugin.ThreehundredAndSixty, "IThreeSixZeroAgent", "unityCallSdkPayment(", "{0}&6003")]
+    public void PayCallReachesThePhoneAndOnlySuccessCredits(IAPPlugin channel, string agent, string payCall, string answer)
+    {
+        ToMainMenu(channel);
+        int diamonds = PlayerStoreData.Instance.Diamond;
+        ShopTests.OpenShop();
+        foreach (string code in new[] { "4000", "3000", "9999", "" })
+        {
+            Buy();
+            string call = AndroidDevice.Calls.Last();
+            Assert.StartsWith(payCall, call);
+            ShopTests.Phone(agent, string.Format(answer, code, call.Split(',')[1]));
+            Assert.Equal(diamonds, PlayerStoreData.Instance.Diamond);
+        }
+        Buy();
+        string success = string.Format(answer, "2000", AndroidDevice.Calls.Last().Split(',')[1]);
+        ShopTests.Phone(agent, success);
+        ShopTests.Phone(agent, success);
+        Assert.Equal(diamonds + 70, PlayerStoreData.Instance.Diamond);
+        Assert.Empty(Player.Exceptions);
+    }
+
+    [Fact]
+    public void GooglePlaySuccessIsLeftToTheServerAndGrantsNothingWithoutItsAnswer()
+    {
+        ToMainMenu(IAPPlugin.GooglePlay);
+        int diamonds = PlayerStoreData.Instance.Diamond;
+        ShopTests.OpenShop();
+        ShopTests.ClickPack(2);
+        Assert.StartsWith("googlePayment(diamond_3,", AndroidDevice.Calls.Last());
+        foreach (string answer in new[] { "2000&diamond_3&signature&{\"productId\":\"diamond_3\"}", "2000&diamond_3", "4000&diamond_3", "3000&diamond_3" })
+            ShopTests.Phone("GooglePayAgent", answer);
+        Run(1);
+        Assert.Equal(diamonds, PlayerStoreData.Instance.Diamond);
+        Assert.Empty(Player.Exceptions);
+    }
+}
