@@ -65,7 +65,16 @@ public static class Program
                 break;
             case "send":
                 if (words.Length < 3) { Console.WriteLine("> send OBJECT METHOD [ARGUMENT]"); break; }
-                AndroidDevice.UnitySendMessage(words[1], words[2], words.Length > 3 ? words[3] : string.Empty);
+                // With an argument it comes from the phone; without one it is a button's message.
+                if (words.Length > 3) AndroidDevice.UnitySendMessage(words[1], words[2], words[3]);
+                else if (GameObject.Find(words[1]) == null) Console.WriteLine("> nothing on screen is named " + words[1]);
+                else GameObject.Find(words[1]).SendMessage(words[2]);
+                break;
+            case "pause":
+            case "resume":
+                // What the Unity player sends when the app goes to the background and comes back.
+                foreach (GameObject g in Player.Objects.Where(g => g.activeInHierarchy))
+                    g.SendMessage("OnApplicationPause", words[0] == "pause", SendMessageOptions.DontRequireReceiver);
                 break;
             case "key":
                 Player.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words.Length > 1 ? words[1] : "Escape", true));
@@ -80,7 +89,7 @@ public static class Program
                 Screen();
                 break;
             default:
-                Console.WriteLine("> commands: click NAME [N] | send OBJECT METHOD [ARG] | key Escape | tap | wait SECONDS | screen");
+                Console.WriteLine("> commands: click NAME [N] | send OBJECT METHOD [ARG] | key Escape | tap | pause | resume | wait SECONDS | screen");
                 break;
         }
     }

@@ -33,13 +33,14 @@ public static class Scenes
     };
 
     // Levels that this code loads but whose scenes are not part of it.
-    static readonly string[] emptyLevels = { "SelectHero", "Loading", "SelectLevel", "ShopNew", "LuckyWheel",
+    static readonly string[] emptyLevels = { "Loading", "SelectLevel", "ShopNew", "LuckyWheel",
         "SelectCharacter", "scene_3" };
 
     /// <summary>Registers the levels and builds the first scene for the given pay channel.</summary>
     public static void Start(IAPPlugin channel)
     {
         Player.RegisterLevel("MainMenu", MainMenu);
+        Player.RegisterLevel("SelectHero", SelectHero);
         foreach (string level in emptyLevels)
         {
             string name = level;
@@ -62,7 +63,16 @@ public static class Scenes
     {
         Camera();
         new GameObject("EventHandleFunction").AddComponent<EventHandleFunction>();
+        new GameObject("StartSenceEventHandle").AddComponent<StartSenceEventHandle>();
         MainMenuModule.instance.show();
+    }
+
+    // The hero select screen: its module and the handlers of its buttons.
+    static void SelectHero()
+    {
+        Camera();
+        new GameObject("SelectHero").AddComponent<SelectHeroModule>();
+        new GameObject("EventHandleFunction").AddComponent<EventHandleFunction>();
     }
 
     static void Camera()

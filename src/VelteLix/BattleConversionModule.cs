@@ -547,7 +547,8 @@ public class BattleConversionModule : MonoModuleInterface
     {
         if (GameConstants.checkRechargeDaily)
         {
-            checkChargeFlag(CsConst.CommodityMoneyCh[commodityIndex]);
+            if (!checkChargeFlag(CsConst.CommodityMoneyCh[commodityIndex]))
+                return;
         }
         Debug.Log("平台不是拇指玩~");
         GameData.payFlag = true;
@@ -568,6 +569,7 @@ public class BattleConversionModule : MonoModuleInterface
                 this.commodityIndex = commodityIndex;
                 {
                     this.commodityIndex = commodityIndex;
+                    IAPPayForDFI(commodityIndex, payDesc);
                 }
                 break;
             case IAPPlugin.None: break;

@@ -74,7 +74,7 @@ namespace VelteLix
 		public static int tuijianGunId = 0;
 		public static bool recommendGunPop = false;
 		public static ShopCategory categoryGlobal = ShopCategory.Weapon;
-		public static int currentUnlockHeroId = 0;
+		public static int currentUnlockHeroId = -1;
 		public static bool isEndLessDownloadScene = false;
 		public static int currentDownLoadSceneCount = 0;
 		public static bool isEndLessBack = false;

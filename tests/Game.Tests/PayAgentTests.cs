@@ -53,6 +53,18 @@ public class PayAgentTests : GameTest
     }
 
     [Fact]
+    public void ChannelLoginStartsTheGameAsTheStartButtonDoes()
+    {
+        ToMainMenu(IAPPlugin.WeiPai);
+        ShopTests.Phone("WeiPaiPayAgent", "1", "ThreeSixtyLoginCallBack");
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+        ShopTests.Phone("WeiPaiPayAgent", "0", "ThreeSixtyLoginCallBack");
+        Assert.Equal("Loading", Application.loadedLevelName);
+        Assert.False(PlayerStoreData.Instance.firstPlayGame);
+        Assert.Empty(Player.Exceptions);
+    }
+
+    [Fact]
     public void GooglePlaySuccessIsLeftToTheServerAndGrantsNothingWithoutItsAnswer()
     {
         ToMainMenu(IAPPlugin.GooglePlay);

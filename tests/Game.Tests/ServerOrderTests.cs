@@ -72,13 +72,12 @@ public class ServerOrderTests : GameTest
     public void IosOrderIsSavedThenVerifiedBeforeDiamondsAreGiven()
     {
         StartServer();
-        Boot(IAPPlugin.StoreKit);
+        ToMainMenu(IAPPlugin.StoreKit);
         int diamonds = PlayerStoreData.Instance.Diamond;
-        GameObject agent = GameObject.Find("IOSIAPAgent");
+        ShopTests.OpenShop();
 
         // 商店答复未验证：不发放，订单号清掉
-        BattleConversionModule.instance.OnAttemptBuyDiamond(0, true);
-        agent.SendMessage("PayMoneyByIAP", 0);
+        ShopTests.ClickPack(0);
         Assert.Contains("buyProduct(diamond_1)", AndroidDevice.Calls);
         Assert.NotEqual(string.Empty, PlayerStoreData.Instance.iosPayID);
         AndroidDevice.UnitySendMessage("IOSIAPAgent", "PayResult", "2000&receipt-1");
@@ -86,8 +85,7 @@ public class ServerOrderTests : GameTest
         Assert.Equal(diamonds, PlayerStoreData.Instance.Diamond);
 
         StubVerifyNext();
-        BattleConversionModule.instance.OnAttemptBuyDiamond(0, true);
-        agent.SendMessage("PayMoneyByIAP", 0);
+        ShopTests.ClickPack(0);
         AndroidDevice.UnitySendMessage("IOSIAPAgent", "PayResult", "2000&receipt-2");
         Assert.True(RunUntil(() => PlayerStoreData.Instance.Diamond == diamonds + CsConst.CommodityDiamondNum[0]));
         Assert.Equal(string.Empty, PlayerStoreData.Instance.iosPayID);

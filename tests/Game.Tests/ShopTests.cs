@@ -34,12 +34,11 @@ public class ShopTests : GameTest
         Save.setDiamond(n, PlayerStoreData.ConsumptionType.Null, "test");
     }
 
-    /// <summary>The bundle shop, over the hero select screen where it is opened.</summary>
+    /// <summary>The bundle shop, opened on the hero select screen by its check for a hero's bundle (the heroine's first).</summary>
     static void BundleShop()
     {
-        if (SelectHeroModule.instance == null) new GameObject("SelectHero").AddComponent<SelectHeroModule>();
-        LolitaGiftModule.instance.show();
-        Run(0.1f);
+        if (Application.loadedLevelName != "SelectHero") Menu("selectLevelGoBack");
+        Menu("checkAlertHeroGiftPanel");
     }
 
     static bool Shown(string name)
@@ -147,8 +146,11 @@ public class ShopTests : GameTest
         Assert.Equal(41, Save.SelectedChar.outfit.currentGunID);
         Assert.Equal("礼包购买成功！", Text("MessageLabel"));
         Assert.False(Shown("LolitaGiftView"));
+        // The next check offers the next hero's bundle; with no unlock pending, the unlock handler does nothing.
         BundleShop();
-        Assert.False(Shown("LolitaGift"));
+        Assert.True(Shown("SlayerGiftView"));
+        Menu("buyHeroCallBack");
+        Assert.Equal(diamonds - 150, Save.Diamond);
         Assert.Empty(Player.Exceptions);
     }
 
@@ -165,6 +167,24 @@ public class ShopTests : GameTest
         Assert.Equal(40 + 120 - 150, Save.Diamond);
         Assert.False(Save.charData[1].isLocked);
         Assert.True(Save.HasGun(41));
+        Assert.Empty(Player.Exceptions);
+    }
+
+    [Fact]
+    public void DailyRechargeCapStopsThePurchaseBeforeThePhoneIsAsked()
+    {
+        ToMainMenu(IAPPlugin.WeiPai);
+        OpenShop();
+        for (int i = 0; i < 6; i++)
+        {
+            ClickPack(5);
+            Phone("WeiPaiPayAgent", "2000&3006");
+        }
+        int diamonds = Save.Diamond, calls = AndroidDevice.Calls.Count;
+        ClickPack(5);
+        Assert.Equal("今日充值已达上限，请明天再来。", Text("MessageLabel"));
+        Assert.DoesNotContain(AndroidDevice.Calls.Skip(calls), c => c.StartsWith("payment("));
+        Assert.Equal(diamonds, Save.Diamond);
         Assert.Empty(Player.Exceptions);
     }
 
