@@ -11,8 +11,6 @@ public class BattleSceneManager : MonoBehaviour
     // 复活后无敌光环持续的秒数
     public float overBornBuffTime = 3f;
 
-    public int killCount = 0;
-
     private GameObject currentGun;
 
     void Awake()
@@ -100,12 +98,11 @@ public class BattleSceneManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 敌人死亡: 记击杀数, 尸体回收到对象池
+    /// 敌人死亡: 尸体回收到对象池
     /// </summary>
     public void ZombieDie(EnemyStatus zombieStatus)
     {
-        killCount++;
-        Debug.Log("ZombieDie:" + zombieStatus.name + " killCount:" + killCount);
+        Debug.Log("ZombieDie:" + zombieStatus.name);
         GamePool.despawn(zombieStatus.gameObject);
     }
 

@@ -58,12 +58,6 @@ public class Egame3PayAgent : MonoBehaviour
         }
     }
 
-    public void GameBack(string game)
-    {
-        Debug.Log("GameBack=" + game);
-        if (OnEgameCancel != null) OnEgameCancel();
-    }
-
     /// <summary>
     /// 退出游戏回调函数：玩家在安卓的退出框里点了取消
     /// </summary>

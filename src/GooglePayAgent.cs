@@ -63,10 +63,4 @@ public class GooglePayAgent : MonoBehaviour
                 break;
         }
     }
-
-    public void GameBack(string game)
-    {
-        Debug.Log("GameBack=" + game);
-        if (OnGooglePayCancel != null) OnGooglePayCancel();
-    }
 }

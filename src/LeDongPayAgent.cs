@@ -57,10 +57,4 @@ public class LeDongPayAgent : MonoBehaviour
                 break;
         }
     }
-
-    public void GameBack(string game)
-    {
-        Debug.Log("GameBack=" + game);
-        if (OnLeDongCancel != null) OnLeDongCancel();
-    }
 }

@@ -67,11 +67,4 @@ public class MmSdkAgent : MonoBehaviour
                 break;
         }
     }
-
-    public void GameBack(string game)
-    {
-        Debug.Log("GameBack=" + game);
-        paying = false;
-        if (onMmPayCancel != null) onMmPayCancel();
-    }
 }

@@ -57,10 +57,4 @@ public class MobileJDPayAgent : MonoBehaviour
                 break;
         }
     }
-
-    public void GameBack(string game)
-    {
-        Debug.Log("GameBack=" + game);
-        if (OnMobileJDCancel != null) OnMobileJDCancel();
-    }
 }

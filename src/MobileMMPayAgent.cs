@@ -57,10 +57,4 @@ public class MobileMMPayAgent : MonoBehaviour
                 break;
         }
     }
-
-    public void GameBack(string game)
-    {
-        Debug.Log("GameBack=" + game);
-        if (OnMobileMMCancel != null) OnMobileMMCancel();
-    }
 }

@@ -83,11 +83,4 @@ public class NbSdkPayAgent : MonoBehaviour
                 break;
         }
     }
-
-    public void GameBack(string game)
-    {
-        Debug.Log("GameBack=" + game);
-        IsBuyToken = false;
-        if (OnNbPayCancel != null) OnNbPayCancel();
-    }
 }

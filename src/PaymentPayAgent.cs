@@ -57,10 +57,4 @@ public class PaymentPayAgent : MonoBehaviour
                 break;
         }
     }
-
-    public void GameBack(string game)
-    {
-        Debug.Log("GameBack=" + game);
-        if (OnPaymentCancel != null) OnPaymentCancel();
-    }
 }

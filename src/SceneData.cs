@@ -5,6 +5,5 @@ using System.Collections.Generic;
 /// </summary>
 public class SceneData
 {
-    public int sceneID;
     public List<MapData> maps = new List<MapData>();
 }

@@ -68,7 +68,6 @@ public static class StaticGameData
             if (!scenes.ContainsKey(sceneID))
             {
                 scenes[sceneID] = new SceneData();
-                scenes[sceneID].sceneID = sceneID;
             }
             scenes[sceneID].maps.Add(map);
         }

@@ -7,11 +7,8 @@ public class UISceneLoadingMask : MonoBehaviour
 {
     public UILabel maskLabel;
 
-    public string text = string.Empty;
-
     public void Show(string text)
     {
-        this.text = text;
         enabled = true;
         if (maskLabel != null)
         {

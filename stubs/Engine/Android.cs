@@ -57,8 +57,6 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { AndroidDevice.Answer(className, methodName, args ?? new object[0], null); }
         public T Call<T>(string methodName, params object[] args) { return (T)AndroidDevice.Answer(className, methodName, args ?? new object[0], typeof(T)); }
-        public void CallStatic(string methodName, params object[] args) { AndroidDevice.Answer(className, methodName, args ?? new object[0], null); }
-        public T CallStatic<T>(string methodName, params object[] args) { return (T)AndroidDevice.Answer(className, methodName, args ?? new object[0], typeof(T)); }
 
         // UnityPlayer.currentActivity is the device; other fields read as empty.
         public T GetStatic<T>(string fieldName)

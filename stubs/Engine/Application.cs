@@ -7,17 +7,12 @@ using System.Net.NetworkInformation;
 namespace UnityEngine
 {
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
     public static class Application
     {
         internal static string levelName = "";
-        internal static int levelIndex = -1;
 
         public static string loadedLevelName { get { return levelName; } }
-        public static int loadedLevel { get { return levelIndex; } }
-        public static bool isPlaying { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
         // $GAME_DATA_DIR, else a folder under the temp directory; created if missing.
         public static string persistentDataPath
@@ -30,7 +25,6 @@ namespace UnityEngine
                 return dir;
             }
         }
-        public static string dataPath { get { return Player.ResourcesPath; } }
 
         // Inside a frame the level loads at the end of it, as in Unity; outside a frame at once.
         public static void LoadLevel(string name)
@@ -38,7 +32,6 @@ namespace UnityEngine
             Player.levelQueue.Add(new System.Collections.Generic.KeyValuePair<string, AsyncOperation>(name, null));
             if (!Player.inFrame) Player.LoadQueuedLevels();
         }
-        public static void LoadLevel(int index) { if (index >= 0 && index < Player.levels.Count) LoadLevel(Player.levels[index].Key); }
 
         // Loads at the start of the next frame (or the end of this one); the operation is done then.
         public static AsyncOperation LoadLevelAsync(string name)

@@ -12,13 +12,8 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetKeyDown(KeyCode key) { return Player.keysNow.Contains(key) || (key == KeyCode.Mouse0 && Player.tapNow); }
-        public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
-        public static bool GetKeyUp(KeyCode key) { return GetKeyDown(key); }
         public static int touchCount { get { return Player.tapNow ? 1 : 0; } }
         // A tap presses and releases the left button within its frame.
         public static bool GetMouseButtonDown(int button) { return button == 0 && Player.tapNow; }
-        public static bool GetMouseButton(int button) { return button == 0 && Player.tapNow; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && Player.tapNow; }
-        public static Vector3 mousePosition { get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0f); } }
     }
 }

@@ -67,14 +67,10 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { foreach (Coroutine c in Player.coroutines) if (c.owner == this && c.methodName == methodName) c.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in Player.coroutines) if (c.owner == this && c.routine == routine) c.done = true; }
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.done = true; }
         public void StopAllCoroutines() { foreach (Coroutine c in Player.coroutines) if (c.owner == this) c.done = true; }
 
         public void Invoke(string methodName, float time) { Player.invokes.Add(new Player.PendingInvoke { owner = this, method = methodName, due = Time.now + time }); }
         public void CancelInvoke() { Player.invokes.RemoveAll(i => i.owner == this); }
-        public void CancelInvoke(string methodName) { Player.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-        public bool IsInvoking(string methodName) { return Player.invokes.Exists(i => i.owner == this && i.method == methodName); }
 
         // Brings Awake / OnEnable / OnDisable in line with the object's active state and the enabled flag.
         internal void Sync()
@@ -98,7 +94,5 @@ namespace UnityEngine
             destroyed = true;
             Player.behaviours.RemoveAll(x => ReferenceEquals(x, this));
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -45,15 +45,7 @@ namespace UnityEngine
             if (go) go.keepOnLoad = true;
         }
 
-        public static Object Instantiate(Object original) { return Prefab.Clone(original); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Prefab.Clone(original); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object copy = Prefab.Clone(original);
-            GameObject go = copy as GameObject ?? (copy as Component)?.gameObject;
-            if (go) { go.transform.position = position; go.transform.rotation = rotation; }
-            return copy;
-        }
     }
 
     // Field attributes the scripts put on serialized fields.

@@ -23,7 +23,6 @@ namespace UnityEngine
                 return names.Count - 1;
             }
         }
-        public static string LayerToName(int layer) { lock (names) return layer >= 0 && layer < names.Count ? names[layer] : ""; }
     }
 
     public struct Ray
@@ -38,19 +37,13 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
-        public float distance;
-        public Collider collider;
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
+        public Vector3 point;
     }
 
     public static class Physics
     {
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
     }
 
     public class Collider : Component
@@ -58,9 +51,9 @@ namespace UnityEngine
         [SerializeField] bool _enabled = true;
         public bool enabled { get { return _enabled; } set { _enabled = value; } }
     }
-    public class BoxCollider : Collider { public Vector3 center = Vector3.zero, size = Vector3.one; }
-    public class CapsuleCollider : Collider { public float radius = 0.5f, height = 2f; public Vector3 center = Vector3.zero; }
-    public class Rigidbody : Component { public bool isKinematic, useGravity = true; public Vector3 velocity = Vector3.zero; }
+    public class BoxCollider : Collider { }
+    public class CapsuleCollider : Collider { public float radius = 0.5f; }
+    public class Rigidbody : Component { }
 
     // Renderers and particle systems only keep their flags (nothing is drawn).
     public class Renderer : Component

@@ -108,7 +108,6 @@ namespace UnityEngine
             PlayerPrefs.Reload();
             AndroidDevice.Calls.Clear();
             Application.levelName = "";
-            Application.levelIndex = -1;
         }
 
         internal static void LoadQueuedLevels()
@@ -130,7 +129,6 @@ namespace UnityEngine
                 if (g.transform.parent == null && !g.keepOnLoad) Object.DestroyImmediate(g);
             destroyQueue.RemoveAll(d => !d.obj);
             Application.levelName = name;
-            Application.levelIndex = index;
             if (index < 0) Debug.LogWarning("Level '" + name + "' is not registered: it loads empty");
             else Guard(() => { levels[index].Value(); return null; });
             foreach (MonoBehaviour mb in behaviours.ToArray())

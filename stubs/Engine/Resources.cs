@@ -10,17 +10,14 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes) { data = bytes; }
         public string text { get { return new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF'); } }
-        public byte[] bytes { get { return data; } }
         public override string ToString() { return text; }
     }
 
     // A blank placeholder texture (no art here).
     public class Texture : Object
     {
-        public int width = 2, height = 2;
     }
 
     public static class Resources
@@ -29,7 +26,6 @@ namespace UnityEngine
         static readonly string[] textKinds = { ".txt", ".xml", ".csv", ".json", ".bytes", ".html", ".htm", ".yaml" };
         static readonly string[] imageKinds = { ".png", ".jpg", ".jpeg", ".tga", ".psd" };
 
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type systemTypeInstance)
         {

@@ -30,7 +30,6 @@ public class GameServer
 	static Dictionary<string, int> weekScores;
 	static List<string> lastWeek;
 	static JsonArray fightRank;
-	static Dictionary<string, HashSet<string>> shownGames = new Dictionary<string, HashSet<string>>();
 	static HashSet<string> prizeClaimed = new HashSet<string>();
 	static Dictionary<string, JsonObject> iosOrders = new Dictionary<string, JsonObject>();
 	static Dictionary<string, JsonObject> ybkOrders = new Dictionary<string, JsonObject>();
@@ -113,22 +112,13 @@ public class GameServer
 		{
 			case "moreGame":
 				{
-					// 只推荐该设备还没推荐过的游戏；列表第一个记为已推荐
-					string device = text(req, "id");
-					HashSet<string> shown;
-					if (!shownGames.TryGetValue(device, out shown))
-						shownGames[device] = shown = new HashSet<string>();
 					JsonArray ids = new JsonArray(), descs = new JsonArray(), urls = new JsonArray();
 					foreach (JsonNode g in games)
 					{
-						if (shown.Contains(g["id"].ToString()))
-							continue;
 						ids.Add(g["id"].ToString());
 						descs.Add(g["desc"].ToString());
 						urls.Add(g["url"].ToString());
 					}
-					if (ids.Count > 0)
-						shown.Add(ids[0].ToString());
 					ans["gameID"] = ids;
 					ans["gameDesc"] = descs;
 					ans["gameUrl"] = urls;

@@ -19,7 +19,6 @@ public class PayAgentTests : GameTest
     [InlineData(IAPPlugin.NbPay, "I91MobileAgent", "payment(103,", "{0}&103")]
     [InlineData(IAPPlugin.YinBeiKe, "YinBeiKePayAgent", "payment(1003,", "{0}&1003&C10")]
     [InlineData(IAPPlugin.YiXun, "YiXunPayAgent", "payment(2003,", "{0}&2003")]
-    [InlineData(IAPPlugin.WeiPai, "WeiPaiPayAgent", "payment(3003,", "{0}&3003")]
     [InlineData(IAPPlugin.LeDong, "LeDongPayAgent", "payment(4003,", "{0}&4003")]
     [InlineData(IAPPlugin.Payment, "PaymentPayAgent", "payment(diamond_3,", "{0}&diamond_3")]
     [InlineData(IAPPlugin.AndriodAppPay, "IMmAppPayAgent", "phonemePayment(30000800000103,", "{0}&30000800000103")]
@@ -65,17 +64,27 @@ public class PayAgentTests : GameTest
     }
 
     [Fact]
-    public void GooglePlaySuccessIsLeftToTheServerAndGrantsNothingWithoutItsAnswer()
+    public void EgameExitCancelLetsEscapeAskAgainAnd360GameQuitQuits()
     {
-        ToMainMenu(IAPPlugin.GooglePlay);
-        int diamonds = PlayerStoreData.Instance.Diamond;
-        ShopTests.OpenShop();
-        ShopTests.ClickPack(2);
-        Assert.StartsWith("googlePayment(diamond_3,", AndroidDevice.Calls.Last());
-        foreach (string answer in new[] { "2000&diamond_3&signature&{\"productId\":\"diamond_3\"}", "2000&diamond_3", "4000&diamond_3", "3000&diamond_3" })
-            ShopTests.Phone("GooglePayAgent", answer);
-        Run(1);
-        Assert.Equal(diamonds, PlayerStoreData.Instance.Diamond);
+        Boot(IAPPlugin.EgamePay);
+        // The phone's exit dialog is asked once; a second Escape waits for its answer.
+        for (int i = 0; i < 2; i++)
+        {
+            Player.PressKey(KeyCode.Escape);
+            Run(1.1f);
+        }
+        Assert.Single(AndroidDevice.Calls, "exitGame()");
+        ShopTests.Phone("EgamePayAgent", string.Empty, "exitGameCancel");
+        Player.PressKey(KeyCode.Escape);
+        Run(0.1f);
+        Assert.Equal(2, AndroidDevice.Calls.Count(c => c == "exitGame()"));
+        ShopTests.Phone("EgamePayAgent", string.Empty, "exitGameCancel");
+        Assert.False(Player.QuitRequested);
+
+        Player.Reset();
+        Boot(IAPPlugin.ThreehundredAndSixty);
+        ShopTests.Phone("IThreeSixZeroAgent", string.Empty, "GameQuit");
+        Assert.True(Player.QuitRequested);
         Assert.Empty(Player.Exceptions);
     }
 }

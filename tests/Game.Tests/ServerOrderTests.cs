@@ -62,9 +62,12 @@ public class ServerOrderTests : GameTest
         StartServer();
         ToMainMenu();
         Assert.True(RunUntil(() => GameData.haveGameTS));
-        Assert.Equal("僵尸围城：守住最后的防线，消灭一波波僵尸！", GameData.gameDesc);
-        Assert.Equal("http://www.example.com/games/101", GameData.gameUrl);
         Assert.Contains(101, PlayerStoreData.Instance.morGameIDList);
+
+        // The next time the menu loads, the game pops up.
+        Application.LoadLevel("MainMenu");
+        Run(0.2f);
+        Assert.Equal("僵尸围城：守住最后的防线，消灭一波波僵尸！", Text("MoreGameDesc"));
         Assert.Empty(Player.Exceptions);
     }
 

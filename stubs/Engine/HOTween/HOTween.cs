@@ -10,9 +10,6 @@ namespace Holoville.HOTween
 
     public interface IHOTweenComponent
     {
-        float duration { get; }
-        bool isComplete { get; }
-        void Kill();
     }
 
     public static class HOTween
@@ -42,8 +39,6 @@ namespace Holoville.HOTween
         protected float elapsed;
         internal bool killed, complete;
         public abstract float duration { get; }
-        public bool isComplete { get { return complete; } }
-        public void Kill() { killed = true; HOTween.Remove(this); }
         // Moves the tween to that time; false once it is over.
         internal abstract bool GoTo(float time);
         internal bool Advance(float dt) { if (killed) return false; elapsed += dt; return GoTo(elapsed); }
@@ -61,10 +56,8 @@ namespace Holoville.HOTween
         public TweenParms Prop(string propName, object endVal) { props.Add(new KeyValuePair<string, object>(propName, endVal)); return this; }
         public TweenParms Ease(EaseType easeType) { ease = easeType; return this; }
         public TweenParms Loops(int count, LoopType type) { loops = count; loopType = type; return this; }
-        public TweenParms Loops(int count) { loops = count; return this; }
         public TweenParms Delay(float seconds) { delay = seconds; return this; }
         public TweenParms SpeedBased(bool value) { speedBased = value; return this; }
-        public TweenParms SpeedBased() { return SpeedBased(true); }
     }
 
     public class Tweener : ABSTween

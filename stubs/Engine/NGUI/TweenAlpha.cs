@@ -7,8 +7,6 @@ public abstract class UITweener : MonoBehaviour
     public bool ignoreTimeScale = true;
     protected float factor;
 
-    public float tweenFactor { get { return factor; } }
-
     protected abstract void OnUpdate(float t);
 
     void Update()

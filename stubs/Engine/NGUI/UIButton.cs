@@ -4,7 +4,6 @@ using UnityEngine;
 public class UIButtonColor : MonoBehaviour
 {
     public GameObject tweenTarget;
-    public bool isEnabled = true;
 }
 
 public class UIButton : UIButtonColor
@@ -27,7 +26,4 @@ public class UIButton : UIButtonColor
 
 public class UIImageButton : MonoBehaviour
 {
-    public UISprite target;
-    public string normalSprite, hoverSprite, pressedSprite, disabledSprite;
-    public bool isEnabled = true;
 }

@@ -4,9 +4,7 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     [SerializeField] protected Color mColor = Color.white;
-    public int depth, width = 100, height = 100;
 
-    public Color color { get { return mColor; } set { mColor = value; } }
     public float alpha { get { return mColor.a; } set { mColor.a = Mathf.Clamp01(value); } }
 
     // Sizes the widget to its art; there is no art, so the size stays.
