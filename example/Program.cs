@@ -66,15 +66,14 @@ public static class Program
             case "send":
                 if (words.Length < 3) { Console.WriteLine("> send OBJECT METHOD [ARGUMENT]"); break; }
                 // With an argument it comes from the phone; without one it is a button's message.
+                GameObject target = GameObject.Find(words[1]);
                 if (words.Length > 3) AndroidDevice.UnitySendMessage(words[1], words[2], words[3]);
-                else if (GameObject.Find(words[1]) == null) Console.WriteLine("> nothing on screen is named " + words[1]);
-                else GameObject.Find(words[1]).SendMessage(words[2]);
+                else if (target == null) Console.WriteLine("> nothing on screen is named " + words[1]);
+                else target.SendMessage(words[2]);
                 break;
             case "pause":
             case "resume":
-                // What the Unity player sends when the app goes to the background and comes back.
-                foreach (GameObject g in Player.Objects.Where(g => g.activeInHierarchy))
-                    g.SendMessage("OnApplicationPause", words[0] == "pause", SendMessageOptions.DontRequireReceiver);
+                Player.Pause(words[0] == "pause");
                 break;
             case "key":
                 Player.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words.Length > 1 ? words[1] : "Escape", true));

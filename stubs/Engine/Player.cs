@@ -44,6 +44,8 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { keysNext.Add(key); }
         /// <summary>One touch / left click during the next frame only.</summary>
         public static void Tap() { tapNext = true; }
+        /// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to every script.</summary>
+        public static void Pause(bool paused) { SendToAll("OnApplicationPause", paused, true); }
 
         /// <summary>One frame: Start, Update, Invoke, coroutines, LateUpdate, tweens, OnGUI, then destroys and level loads.</summary>
         public static void RunFrame(float deltaTime)

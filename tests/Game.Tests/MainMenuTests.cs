@@ -70,18 +70,17 @@ public class MainMenuTests : MenuTest
     public void PauseLetsThePhoneSleepAndResumeWithoutNetworkQuits()
     {
         Boot();
-        GameObject global = GameObject.Find("GlobalPlayerInfo");
-        global.SendMessage("OnApplicationPause", true);
+        Player.Pause(true);
         Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
 
-        global.SendMessage("OnApplicationPause", false);
+        Player.Pause(false);
         Run(0.2f);
         Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
         Assert.False(Player.QuitRequested);
 
         Player.Reachability = NetworkReachability.NotReachable;
-        global.SendMessage("OnApplicationPause", true);
-        global.SendMessage("OnApplicationPause", false);
+        Player.Pause(true);
+        Player.Pause(false);
         Run(0.2f);
         Assert.True(Player.QuitRequested);
         Assert.Empty(Player.Exceptions);
