@@ -62,7 +62,7 @@ public static class Scenes
     static void MainMenu()
     {
         Camera();
-        new GameObject("EventHandleFunction").AddComponent<EventHandleFunction>();
+        EventHandleFunction();
         new GameObject("StartSenceEventHandle").AddComponent<StartSenceEventHandle>();
         MainMenuModule.instance.show();
     }
@@ -72,6 +72,14 @@ public static class Scenes
     {
         Camera();
         new GameObject("SelectHero").AddComponent<SelectHeroModule>();
+        EventHandleFunction();
+    }
+
+    // The handlers of the menu's buttons, and the sign-in gift button that they flash.
+    static void EventHandleFunction()
+    {
+        GameObject gift = new GameObject("GiftBack");
+        new GameObject("GiftTexture").AddComponent<UITexture>().transform.parent = gift.transform;
         new GameObject("EventHandleFunction").AddComponent<EventHandleFunction>();
     }
 

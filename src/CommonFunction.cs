@@ -14,6 +14,7 @@ public static class CommonFunction
     public static int currentMapID = 0;
 
     private static int _bulletHitLayerValue = 0;
+    private static int _directionHitLayerValue = 0;
     
 
     private static string _deviceID = string.Empty;
@@ -591,14 +592,14 @@ public static class CommonFunction
             radius = capsuleCollider.radius * go.transform.localScale.x;
         }
         distance += radius;
-        if (_bulletHitLayerValue == 0)
+        if (_directionHitLayerValue == 0)
         {
             LayerMask _viewMask = (1 << LayerMask.NameToLayer("Default") | 1 << LayerMask.NameToLayer("zombie") |
                                    1 << LayerMask.NameToLayer("Wall") | 1 << LayerMask.NameToLayer("damagableWall") |
                                    1 << LayerMask.NameToLayer("damagableItem") |
                                    1 << LayerMask.NameToLayer("otherPlayer") |
                                    1 << LayerMask.NameToLayer("ground") | 1 << LayerMask.NameToLayer("Road"));
-            _bulletHitLayerValue = _viewMask;
+            _directionHitLayerValue = _viewMask;
         }
         if (flyHeight <= 0)
         {
@@ -607,7 +608,7 @@ public static class CommonFunction
 
         hit = new RaycastHit();
         ray = new Ray(origin, direction);
-        if (Physics.Raycast(ray, out hit, distance, _bulletHitLayerValue))
+        if (Physics.Raycast(ray, out hit, distance, _directionHitLayerValue))
         {
             float hitDistance = MathUtil.distanceXZ(hit.point, origin);
             distance = hitDistance - radius * 1.3f;
@@ -1047,7 +1048,7 @@ public static class CommonFunction
         {
             DateTime lastTime = DateTime.Parse(PlayerStoreData.Instance.lastSignTime);
             DateTime nowTime = NetTime.NTPTimeClient.GetInternetTime();
-            if (nowTime.DayOfYear - lastTime.DayOfYear > 1)
+            if (nowTime.Date > lastTime.Date)
             {
                 return true;
             }

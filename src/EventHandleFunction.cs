@@ -81,10 +81,8 @@ public class EventHandleFunction : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {	
-		if(isFlash){
-			// Invoke on an IEnumerator method schedules the call but does not start it as a
-			// coroutine, and this runs every frame while isFlash is set, queuing a new call each
-			// frame.
+		if(isFlash && !IsInvoking("FlashInterval")){
+			// One call is queued at a time, so the gift button changes its texture every half second.
 			Invoke("FlashInterval",0.5f);
 		}
 	}	
@@ -115,7 +113,7 @@ public class EventHandleFunction : MonoBehaviour {
 		}
 	}
 	#endregion
-	IEnumerator FlashInterval(){
+	void FlashInterval(){
 		n++;
 		// Even counts show the pressed texture and odd counts the normal one, so the gift button
 		// alternates between the two.
@@ -125,7 +123,6 @@ public class EventHandleFunction : MonoBehaviour {
 		else{
 			Giftbtn.GetComponentInChildren<UITexture>().mainTexture=Normal;
 		}
-		yield return null;
 	}
 	int n=0;
 	
@@ -758,16 +755,12 @@ public class EventHandleFunction : MonoBehaviour {
 			System.DateTime nowTime = NetTime.NTPTimeClient.GetInternetTime();
 			System.DateTime lastTime=System.DateTime.Parse(PlayerStoreData.Instance.lastSignTime);
 			
-			// Compares only DayOfYear, so the year is ignored; a Parse failure or a network time
-			// failure inside this try returns false, so no flashing happens.
-			if(Mathf.Abs(lastTime.DayOfYear-nowTime.DayOfYear)>=1){
-				int hour=lastTime.Hour;
-				// A past sign-in counts as a new day only when its hour is at or after the current
-				// hour plus three; for example last sign at 22:00 and now 20:00 gives 23, so 22 >=
-				// 23 fails and no reward flash.
-				System.DateTime afterAddThreeHourTime=nowTime.AddHours(3);
-				int nowHour=afterAddThreeHourTime.Hour;
-				if(hour>=nowHour){//如果加上3小时还在后面，说明是不同天 
+			// A Parse failure or a network time failure inside this try returns false, so no
+			// flashing happens.
+			if(lastTime.Date!=nowTime.Date){
+				int hour=nowTime.Hour;
+				// As PlayerStoreData.checkGetGift, which gives the reward: from 04:00 on a new date.
+				if(hour>3){
 					return true;
 				}					
 			}

@@ -24,6 +24,8 @@ public class FightRankDataManager
 	public bool isFinishBattleScene = false;
 	public FightRankData[] fightRankDataList;
 	public bool selectHeroFinish = false;
+	// 一个随机数生成器给所有 NPC 用，连续新建的时间种子会相同
+	System.Random random = new System.Random();
 
 	private static FightRankDataManager _instance = null;
 	public static FightRankDataManager Instance
@@ -318,7 +320,7 @@ public class FightRankDataManager
 			return 0;
 
 		float[] arr = new float[]{0.1f, 0.2f};
-		System.Random rd = new System.Random();
+		System.Random rd = random;
 		int index = rd.Next(0, arr.Length);
 		float value = arr[index];
 		int deYu = (int)((20 - currentScore/initScore) * value * currentScore);
@@ -332,7 +334,7 @@ public class FightRankDataManager
 		if(targetNPCIndex < 0)
 			return;
 		float[] arr = new float[]{0.01f, 0.02f, 0.03f, 0.04f, 0.05f, 0.06f, 0.07f, 0.08f, 0.09f};
-		System.Random rd = new System.Random();
+		System.Random rd = random;
 		int index = 0;
 		float value = 0.01f;
 		FightRankData playerRankData = PlayerStoreData.Instance.playerFightRank;
@@ -372,7 +374,7 @@ public class FightRankDataManager
 		int count_start = playerData.rank;
 		// Scans from the player's stored position toward lower ranks and places the player at the
 		// first NPC it matches or beats. The rank changes only when such an NPC is found.
-		for(int i=currentNPCCount-1,j=count_start-1; j<i; j++)
+		for(int i=currentNPCCount-1,j=count_start-1; j<=i; j++)
 		{
 			if(playerData.score >= fightRankList[j].score)
 			{
@@ -465,11 +467,11 @@ public class FightRankDataManager
 			}
 			PlayerStoreData.Instance.playerFightRank = self;
 		}else{
-			// Walks upward from the NPC just above the player (index lastRank-2) while i > 1.
+			// Walks upward from the NPC just above the player (index lastRank-2) to index 0.
 			// Index i holds rank i+1, so the first NPC that still outscores the player puts the
 			// player at i+2. Example: lastRank 10, passing indexes 8 and 7 but not 6, gives rank 8
 			// and beishu 2.
-			for(int i=lastRank-2,j=1; i>j; i--)
+			for(int i=lastRank-2,j=0; i>=j; i--)
 			{
 				if(lastScoreSelf < fightRankList[i].score)
 				{
@@ -531,8 +533,8 @@ public class FightRankDataManager
 			countStart = (myRank-1);
 			if(countStart < currentNPCCount){
 				countEnd = (myRank+9);
-				if(countEnd >= currentNPCCount){
-					countEnd = currentNPCCount - 1;
+				if(countEnd > currentNPCCount){
+					countEnd = currentNPCCount;
 				}
 				fightRankNowList = addNPCToFightRank(countStart,countEnd,fightRankNowList,true);
 			}

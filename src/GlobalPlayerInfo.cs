@@ -137,10 +137,6 @@ public class GlobalPlayerInfo : MonoBehaviour
 		//成就初始化
 		CommonFunction.InitAchieveInfoItem();
 
-		// Applied before the channel check below, so settings changed there do not reach this
-		// volume.
-		GetComponent<SoundFXController>().Volume = MusicVol;
-		
 		CsConst.RefreshNotificationPush();
 
         if (instance.payChannel == IAPPlugin.MobileJDPay)//移动基地关闭音效
@@ -175,6 +171,9 @@ public class GlobalPlayerInfo : MonoBehaviour
                 }
             }
         }
+
+		// Applied after the channel check above, so the settings it changes reach this volume.
+		GetComponent<SoundFXController>().Volume = MusicVol;
     }
 
 	private void OnEnable()

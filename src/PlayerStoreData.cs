@@ -606,8 +606,8 @@ public class PlayerStoreData
         if (consumptionType == ConsumptionType.Null) {//设置初值
             goldObsInt = goldNum;
         } else {
-            // The backup keeps the amount passed in this call, not the new total.
-            PlayerStoreData.backUpMoneyData.Glod = goldNum;
+            // The backup keeps the new total.
+            PlayerStoreData.backUpMoneyData.Glod = goldObsInt + goldNum;
             // Other types add goldNum as a signed change. Spending passes a negative number, for
             // example -300 for a 300-gold purchase.
             goldObsInt += goldNum;
@@ -677,8 +677,8 @@ public class PlayerStoreData
         }
         else
         {
-            // The diamond backup likewise holds the amount of the latest change, not the total.
-            PlayerStoreData.backUpMoneyData.Diamond = diamondNum;
+            // The diamond backup likewise holds the new total.
+            PlayerStoreData.backUpMoneyData.Diamond = diamondObsInt + diamondNum;
             diamondObsInt += diamondNum;
             if (onDiamondChanged != null)
             {
@@ -1371,9 +1371,9 @@ public class PlayerStoreData
             DateTime signTime = DateTime.Parse(PlayerStoreData.Instance.lastSignTime);
             DateTime nowTime = NetTime.NTPTimeClient.GetInternetTime();
             
-            // A reward is due when the day of the year differs from the last sign-in and the hour
+            // A reward is due when the date differs from the last sign-in and the hour
             // is 4 or later. At 03:59 on a new day the check still returns false.
-            if (Mathf.Abs(signTime.DayOfYear - nowTime.DayOfYear) >= 1 && (nowTime.Hour - 3) > 0) {
+            if (signTime.Date != nowTime.Date && (nowTime.Hour - 3) > 0) {
                 return true;
             } else {
                 return false;

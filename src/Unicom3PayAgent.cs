@@ -113,7 +113,7 @@ public class Unicom3PayAgent : MonoBehaviour
             }
             else
             {
-                OnUnicomCancel();
+                if (OnUnicomCancel != null) { OnUnicomCancel(); }
                 Debug.Log("pay success  is  null ");
             }
 
@@ -127,7 +127,7 @@ public class Unicom3PayAgent : MonoBehaviour
             }
             else
             {
-                OnUnicomCancel();
+                if (OnUnicomCancel != null) { OnUnicomCancel(); }
                 Debug.Log("pay faild is null");
             }
 
@@ -135,7 +135,7 @@ public class Unicom3PayAgent : MonoBehaviour
         }
         else if (code.Equals(PHONE_LOGIN_FAILURE))
         {
-            OnUnicomCancel();
+            if (OnUnicomCancel != null) { OnUnicomCancel(); }
             Debug.Log("eorror  data=" + code);
 
         }

@@ -116,7 +116,7 @@ public class UnicomPayAgent : MonoBehaviour
             else
             {
                 Debug.Log("pay success  is  null ");
-                OnUnicomCancel();
+                if (OnUnicomCancel != null) { OnUnicomCancel(); }
             }
 
         }
@@ -129,7 +129,7 @@ public class UnicomPayAgent : MonoBehaviour
             }
             else
             {
-                OnUnicomCancel();
+                if (OnUnicomCancel != null) { OnUnicomCancel(); }
                 Debug.Log("pay faild is null");
             }
 
@@ -137,7 +137,7 @@ public class UnicomPayAgent : MonoBehaviour
         }
         else if (code.Equals(PHONE_LOGIN_FAILURE))
         {
-            OnUnicomCancel();
+            if (OnUnicomCancel != null) { OnUnicomCancel(); }
             Debug.Log("eorror  data=" + code);
 
         }

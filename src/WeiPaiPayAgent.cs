@@ -113,7 +113,7 @@ public class WeiPaiPayAgent : MonoBehaviour
             else
             {
                 Debug.Log("PayResult=Pay Success2" + itemCode);
-                OnWeiPaiCancel();
+                if (OnWeiPaiCancel != null) { OnWeiPaiCancel(); }
                 Debug.Log("pay success  is  null ");
             }
 
@@ -127,13 +127,13 @@ public class WeiPaiPayAgent : MonoBehaviour
             }
             else
             {
-                OnWeiPaiCancel();
+                if (OnWeiPaiCancel != null) { OnWeiPaiCancel(); }
                 Debug.Log("pay faild is null");
             }
         }
         else if (code.Equals(PHONE_LOGIN_FAILURE))
         {
-            OnWeiPaiCancel();
+            if (OnWeiPaiCancel != null) { OnWeiPaiCancel(); }
             Debug.Log("eorror  data=" + code); 
         }
     }

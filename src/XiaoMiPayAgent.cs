@@ -102,7 +102,7 @@ public class XiaoMiPayAgent : MonoBehaviour
             }
             else
             {
-                OnXMPayCancel();
+                if (OnXMPayCancel != null) { OnXMPayCancel(); }
                 Debug.Log("pay success  is  null ");
             }
 
@@ -116,13 +116,13 @@ public class XiaoMiPayAgent : MonoBehaviour
             }
             else
             {
-                OnXMPayCancel();
+                if (OnXMPayCancel != null) { OnXMPayCancel(); }
                 Debug.Log("pay faild is null");
             }
         }
         else if (OddCode.Equals(PHONE_LOGIN_FAILURE))
         {
-            OnXMPayCancel();
+            if (OnXMPayCancel != null) { OnXMPayCancel(); }
             Debug.Log("eorror  data=" + OddCode);
 
         }

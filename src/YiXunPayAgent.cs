@@ -112,7 +112,7 @@ public class YiXunPayAgent : MonoBehaviour
             else
             {
                 Debug.Log("PayResult=Pay Success2" + itemCode);
-                OnYiXunCancel();
+                if (OnYiXunCancel != null) { OnYiXunCancel(); }
                 Debug.Log("pay success  is  null ");
             }
 
@@ -126,13 +126,13 @@ public class YiXunPayAgent : MonoBehaviour
             }
             else
             {
-                OnYiXunCancel();
+                if (OnYiXunCancel != null) { OnYiXunCancel(); }
                 Debug.Log("pay faild is null");
             }
         }
         else if (code.Equals(PHONE_LOGIN_FAILURE))
         {
-            OnYiXunCancel();
+            if (OnYiXunCancel != null) { OnYiXunCancel(); }
             Debug.Log("eorror  data=" + code);
 
         }

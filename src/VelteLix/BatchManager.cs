@@ -51,6 +51,14 @@ namespace VelteLix
 			_tasks.Add(task);
 		}
 
+		/// <summary>
+		/// 取消 method 还没到时间的任务。
+		/// </summary>
+		public void removeTask(Dispatcher.Method method)
+		{
+			_tasks.RemoveAll(task => task.method == method);
+		}
+
 		internal void addTimer(Timer timer)
 		{
 			if (!_timers.Contains(timer))

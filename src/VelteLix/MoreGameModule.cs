@@ -79,12 +79,15 @@ namespace VelteLix
 		public override void show()
 		{
 			base.show();
+			// hide removes the click handlers, so each show adds them again.
+			_root.addEvent(_root.NoButton, Events.MOUSE_CLICK, new Dispatcher.Method(noBtnClick));
+			_root.addEvent(_root.YesButton, Events.MOUSE_CLICK, new Dispatcher.Method(yesBtnClick));
 		}
 
 		public override void hide()
 		{
 			base.hide();
-			// Click handlers are removed on hide, and init only adds them again if it runs again.
+			// Click handlers are removed on hide; show adds them again.
 			_root.removeEvent(_root.NoButton, Events.MOUSE_CLICK, new Dispatcher.Method(noBtnClick));
 			_root.removeEvent(_root.YesButton, Events.MOUSE_CLICK, new Dispatcher.Method(yesBtnClick));
 		}

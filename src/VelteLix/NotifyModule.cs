@@ -205,7 +205,8 @@ namespace VelteLix
             }
 			
 			// Every call schedules a hide after 3 seconds, and a tap also hides the pop-up.
-			// Earlier timers are not cancelled, so a quick second notice can be hidden early.
+			// The earlier timer is cancelled, so each notice stays its full 3 seconds.
+			BatchManager.instance.removeTask(delayHide);
 			BatchManager.instance.addTask(null, delayHide, 3f, true);
         }
 		

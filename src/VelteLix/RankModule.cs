@@ -124,8 +124,8 @@ namespace VelteLix
             }
 
             GameObjectUtil.show(item.go);
-            // Items are added to _gridBeanList on every create, and clear only empties the scroll
-            // view, so this list keeps growing across refreshes.
+            // Items are added to _gridBeanList on every create; clear empties it with the scroll
+            // view.
             _gridBeanList.Add(item);
             var go = GameObjectUtil.findChild(item.go, "RankBG");
             if (go == null)
@@ -209,6 +209,7 @@ namespace VelteLix
         private void clear()
         {
             _scrollView.clear();
+            _gridBeanList.Clear();
         }
 
         private void closeClick(Events evt)

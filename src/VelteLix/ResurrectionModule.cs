@@ -145,7 +145,7 @@ namespace VelteLix
         {
             // If the player cannot afford the revive, the purchase panel opens, and BuyType.Born
             // marks that panel as being for the revive.
-            if (playerStatistics.ResurrectionDiamond > PlayerStoreData.Instance.Diamond)
+            if (Mathf.Max(CsConst.BASE_RESURRECTION_COST, playerStatistics.ResurrectionDiamond) > PlayerStoreData.Instance.Diamond)
             {
                 bornZhiFu = true;
                 GameData.buyTypeGlobal = BuyType.Born;

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public static int Abs(int v) { return Math.Abs(v); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
         public static float Floor(float v) { return (float)Math.Floor(v); }
         public static int FloorToInt(float v) { return (int)Math.Floor(v); }

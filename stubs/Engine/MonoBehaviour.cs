@@ -70,6 +70,7 @@ namespace UnityEngine
         public void StopAllCoroutines() { foreach (Coroutine c in Player.coroutines) if (c.owner == this) c.done = true; }
 
         public void Invoke(string methodName, float time) { Player.invokes.Add(new Player.PendingInvoke { owner = this, method = methodName, due = Time.now + time }); }
+        public bool IsInvoking(string methodName) { return Player.invokes.Exists(i => i.owner == this && i.method == methodName); }
         public void CancelInvoke() { Player.invokes.RemoveAll(i => i.owner == this); }
 
         // Brings Awake / OnEnable / OnDisable in line with the object's active state and the enabled flag.

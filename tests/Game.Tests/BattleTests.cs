@@ -79,6 +79,21 @@ public class BattleTests : MenuTest
     }
 
     [Fact]
+    public void AReviveCheaperThanTheBaseNeedsTheBaseThatItTakes()
+    {
+        Boot();
+        GameObject player = DeadPlayerIn(101);
+        player.GetComponent<PlayerBattleStatistics>().ResurrectionDiamond = 5;
+        PlayerStoreData.Instance.setDiamond(7, PlayerStoreData.ConsumptionType.Null, string.Empty);
+
+        Click("btn_Resurrection");
+        Assert.Equal(7, PlayerStoreData.Instance.Diamond);
+        Assert.Equal(BuyType.Born, GameData.buyTypeGlobal);
+        Assert.Equal(0, player.GetComponent<CharacterStatus>().CurrentHp);
+        Assert.Empty(Player.Exceptions);
+    }
+
+    [Fact]
     public void WinningAMapUnlocksTheNextOneButNotPastTheScenesLast()
     {
         Boot();

@@ -29,6 +29,16 @@ public class MainMenuTests : MenuTest
         Assert.Empty(Player.Exceptions);
     }
 
+    [Fact]
+    public void TheDayAfterTheLastSignInIsANewDay()
+    {
+        Boot();
+        PlayerStoreData.Instance.lastSignTime = System.DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
+        Assert.True(CommonFunction.CheckNewDay());
+        PlayerStoreData.Instance.lastSignTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        Assert.False(CommonFunction.CheckNewDay());
+    }
+
     static void Escape()
     {
         Player.PressKey(KeyCode.Escape);

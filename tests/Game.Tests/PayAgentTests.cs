@@ -51,6 +51,19 @@ public class PayAgentTests : GameTest
         Assert.Empty(Player.Exceptions);
     }
 
+    [Theory]
+    [InlineData(IAPPlugin.UnicomPay, "UnicomPayAgent")]
+    [InlineData(IAPPlugin.Unicom3Pay, "Unicom3PayAgent")]
+    public void AResultWithTheShopClosedIsOnlyLogged(IAPPlugin channel, string agent)
+    {
+        ToMainMenu(channel);
+        int diamonds = PlayerStoreData.Instance.Diamond;
+        foreach (string code in new[] { "2000", "4000", "3000" })
+            ShopTests.Phone(agent, code + "&90003");
+        Assert.Equal(diamonds, PlayerStoreData.Instance.Diamond);
+        Assert.Empty(Player.Exceptions);
+    }
+
     [Fact]
     public void ChannelLoginStartsTheGameAsTheStartButtonDoes()
     {

@@ -135,6 +135,19 @@ public class RankingTests : GameTest
     }
 
     [Fact]
+    public void PassingAllButTheTopNpcPutsThePlayerSecond()
+    {
+        ToMainMenu();
+        NpcFightUpdate();
+        FightRankDataManager manager = FightRankDataManager.Instance;
+        manager.selectHeroFinish = true; // 选完英雄之后战斗力才计入排行
+        PlayerStoreData.Instance.playerFightRank.score = manager.fightRankList[1].score;
+        manager.unLockHeroScore(2);
+        Assert.Equal(2, PlayerStoreData.Instance.playerFightRank.rank);
+        Assert.Empty(Player.Exceptions);
+    }
+
+    [Fact]
     public void SavedFightRankIsReadBackAndNpcScoresRiseAfterHalfAnHour()
     {
         ToMainMenu();

@@ -68,6 +68,12 @@ public class ServerOrderTests : GameTest
         Application.LoadLevel("MainMenu");
         Run(0.2f);
         Assert.Equal("僵尸围城：守住最后的防线，消灭一波波僵尸！", Text("MoreGameDesc"));
+        Click("NoButton");
+        Assert.Null(GameObject.Find("MoreGameView"));
+        // Shown again, its buttons still answer.
+        MoreGameModule.instance.setMsg(GameData.gameDesc, GameData.gameUrl);
+        Click("YesButton");
+        Assert.Null(GameObject.Find("MoreGameView"));
         Assert.Empty(Player.Exceptions);
     }
 

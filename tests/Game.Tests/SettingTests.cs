@@ -38,4 +38,20 @@ public class SettingTests : MenuTest
         Assert.Equal(1, PlayerStoreData.Instance.settings.sound);
         Assert.Empty(Player.Exceptions);
     }
+
+    [Fact]
+    public void MusicOnThePhoneUndoesAMuteAtStartAndPlaysAtTheDefaultVolume()
+    {
+        Boot();
+        PlayerStoreData.Instance.settings.setVoiceZero();
+        PlayerStoreData.Instance.SaveData();
+        Run(3);
+        Player.Reset();
+        ForgetSave();
+
+        Boot(IAPPlugin.MobileJDPay);
+        Assert.Equal(1, PlayerStoreData.Instance.settings.music);
+        Assert.Equal(1, GameObject.Find("GlobalPlayerInfo").GetComponent<SoundFXController>().Volume);
+        Assert.Empty(Player.Exceptions);
+    }
 }
