@@ -747,27 +747,8 @@ public class EventHandleFunction : MonoBehaviour {
 	
 	bool CheckTimeForReward ()
 	{
-		//返 true 可以奖励
-		if(string.IsNullOrEmpty(PlayerStoreData.Instance.lastSignTime)){
-			return true;
-		}
-		try{
-			System.DateTime nowTime = NetTime.NTPTimeClient.GetInternetTime();
-			System.DateTime lastTime=System.DateTime.Parse(PlayerStoreData.Instance.lastSignTime);
-			
-			// A Parse failure or a network time failure inside this try returns false, so no
-			// flashing happens.
-			if(lastTime.Date!=nowTime.Date){
-				int hour=nowTime.Hour;
-				// As PlayerStoreData.checkGetGift, which gives the reward: from 04:00 on a new date.
-				if(hour>3){
-					return true;
-				}					
-			}
-		}catch(System.Exception){
-			return false;
-		}		
-		return false;
+		//返 true 可以奖励：和发放登录奖励的检查是同一条规则
+		return PlayerStoreData.Instance.checkGetGift();
 	}
 	
 	private void NotEnoughSureClick(GameObject btn){
