@@ -71,15 +71,15 @@ public static class AllRechargeOrder
 			// index in its second. For example, "13" means diamonds at index 3. Any other first
 			// digit means gold.
 			int buyType = int.Parse(chargeLevel.Substring(0, 1));
-			int diamondIndex = int.Parse(chargeLevel.Substring(1, 1));
+			int commodityIndex = int.Parse(chargeLevel.Substring(1, 1));
 			string tempStr = "0";
 			if(buyType == 1)
 			{
-				tempStr = CsConst.CommodityDiamondNum[diamondIndex] + "钻石";
+				tempStr = CsConst.CommodityDiamondNum[commodityIndex] + "钻石";
 			}
 			else
 			{
-				tempStr = CsConst.CommodityGoldNum[diamondIndex] + "金币";
+				tempStr = CsConst.CommodityGoldNum[commodityIndex] + "金币";
 			}
             Debug.Log("YBKPayInfoToServer2:" + result + "   " + tempStr + "  " + productId + "   " + customorderno);
 			YBKPayInfoSendBean sendBean = new YBKPayInfoSendBean();

@@ -66,20 +66,19 @@ public static class CommonFunction
         {
             if (_screenW == 0)
             {
-                float ratio = 0;
-                float width = GameConstants.normalScreenH;
-                float height = GameConstants.normalScreenW;
+                float height = 0;
+                float width = GameConstants.normalScreenW;
                 if ((float)Screen.width / (float)Screen.height >= GameConstants.normalScreenW / GameConstants.normalScreenH)
                 {
-                    ratio = GameConstants.normalScreenH;
-                    height = GameConstants.normalScreenH / Screen.height * Screen.width;
+                    height = GameConstants.normalScreenH;
+                    width = GameConstants.normalScreenH / Screen.height * Screen.width;
                 }
                 else
                 {
-                    height = GameConstants.normalScreenW;
-                    ratio = GameConstants.normalScreenW / Screen.width * Screen.height;
+                    width = GameConstants.normalScreenW;
+                    height = GameConstants.normalScreenW / Screen.width * Screen.height;
                 }
-                _screenW = height;
+                _screenW = width;
             }
             return _screenW;
         }
@@ -91,21 +90,20 @@ public static class CommonFunction
         {
             if (_screenH == 0)
             {
-                float ratio = 0;
-                float width = GameConstants.normalScreenH;
-                float height = GameConstants.normalScreenW;
+                float height = 0;
+                float width = GameConstants.normalScreenW;
 
                 if ((float)Screen.width / (float)Screen.height >= GameConstants.normalScreenW / GameConstants.normalScreenH)
                 {
-                    ratio = GameConstants.normalScreenH;
-                    height = GameConstants.normalScreenH / Screen.height * Screen.width;
+                    height = GameConstants.normalScreenH;
+                    width = GameConstants.normalScreenH / Screen.height * Screen.width;
                 }
                 else
                 {
-                    height = GameConstants.normalScreenW;
-                    ratio = GameConstants.normalScreenW / Screen.width * Screen.height;
+                    width = GameConstants.normalScreenW;
+                    height = GameConstants.normalScreenW / Screen.width * Screen.height;
                 }
-                _screenH = ratio;
+                _screenH = height;
             }
             return _screenH;
         }
@@ -184,9 +182,7 @@ public static class CommonFunction
     //判断是不是iphone
     public static bool getiPhoneOriPad()
     {
-        bool isiphoneoripad = false;
-
-        return isiphoneoripad;
+        return false;
     }
 
     public static bool EatenGold()
@@ -436,8 +432,7 @@ public static class CommonFunction
         //只是取值
         if (levelMap.contains(keyStr))
         {
-            Vector3 vt = (Vector3)levelMap.get(keyStr);
-            return vt;
+            return (Vector3)levelMap.get(keyStr);
         }
         
         //射线的起点
@@ -582,7 +577,6 @@ public static class CommonFunction
             origin.y = 0.1f;
         }
 
-        Vector3 targetPosition;
         RaycastHit hit;
         Ray ray = new Ray(origin, direction);
         float radius = 0;
@@ -594,12 +588,11 @@ public static class CommonFunction
         distance += radius;
         if (_directionHitLayerValue == 0)
         {
-            LayerMask _viewMask = (1 << LayerMask.NameToLayer("Default") | 1 << LayerMask.NameToLayer("zombie") |
+            _directionHitLayerValue = (1 << LayerMask.NameToLayer("Default") | 1 << LayerMask.NameToLayer("zombie") |
                                    1 << LayerMask.NameToLayer("Wall") | 1 << LayerMask.NameToLayer("damagableWall") |
                                    1 << LayerMask.NameToLayer("damagableItem") |
                                    1 << LayerMask.NameToLayer("otherPlayer") |
                                    1 << LayerMask.NameToLayer("ground") | 1 << LayerMask.NameToLayer("Road"));
-            _directionHitLayerValue = _viewMask;
         }
         if (flyHeight <= 0)
         {
@@ -618,10 +611,7 @@ public static class CommonFunction
             }
 
         }
-        targetPosition = ray.GetPoint(distance);
-
-
-        return targetPosition;
+        return ray.GetPoint(distance);
     }
 
     // 当前关卡是否战斗结束
@@ -779,7 +769,7 @@ public static class CommonFunction
         string sdkName = (TextAsset)SceneTools.LoadResources("SDKname") + "";
 
         Debug.Log("~~~~~~~~~~~~~rechargeSDK1:" + sdkName);
-        List<int[]> temRechargeList = (List<int[]>)StaticGameData.GetRechargeData(sdkName);
+        List<int[]> temRechargeList = StaticGameData.GetRechargeData(sdkName);
 
         if (temRechargeList != null && temRechargeList.Count == 4)
         {
@@ -1167,15 +1157,14 @@ public static class CommonFunction
 
         List<int> tAchievementIndexs = new List<int>();
         List<int> tShowIndex = new List<int>();
-        List<Achievement> tResultToList = StaticGameData.AchievementList;
-        foreach (Achievement item in tResultToList)
+        foreach (Achievement item in StaticGameData.AchievementList)
         {
             if (hasFinish.ContainsKey(item.ShowID) && !tShowIndex.Contains(item.ShowID))
             {
                 Achievement tAchieve = StaticGameData.GetAchievement(item.ShowID * 10 + hasFinish[item.ShowID] + 1);
                 if (tAchieve != null)
                 {
-                    tAchievementIndexs.Add((int)tAchieve.Index);
+                    tAchievementIndexs.Add(tAchieve.Index);
                     tShowIndex.Add(tAchieve.ShowID);
                 }
             }
@@ -1184,7 +1173,7 @@ public static class CommonFunction
                 Achievement tAchieve = StaticGameData.GetAchievement(item.ShowID * 10 + 1);
                 if (tAchieve != null)
                 {
-                    tAchievementIndexs.Add((int)tAchieve.Index);
+                    tAchievementIndexs.Add(tAchieve.Index);
                     tShowIndex.Add(tAchieve.ShowID);
                 }
             }
@@ -1764,9 +1753,7 @@ public static class CommonFunction
     /// <param name="dirB"></param>
     /// <returns></returns>
     public static float AngleAround(Vector3 dirA, Vector3 dirB) {
-        Vector3 v1 = dirA;
-        Vector3 v2 = dirB;
-        float angle = Vector3.Angle(v1, v2);
+        float angle = Vector3.Angle(dirA, dirB);
         return dirA.z * dirB.x - dirA.x * dirB.z > 0 ? angle : -angle;
     }
 

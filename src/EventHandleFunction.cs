@@ -114,17 +114,17 @@ public class EventHandleFunction : MonoBehaviour {
 	}
 	#endregion
 	void FlashInterval(){
-		n++;
+		flashCount++;
 		// Even counts show the pressed texture and odd counts the normal one, so the gift button
 		// alternates between the two.
-		if(n%2==0){
+		if(flashCount%2==0){
 			Giftbtn.GetComponentInChildren<UITexture>().mainTexture=press;
 		}
 		else{
 			Giftbtn.GetComponentInChildren<UITexture>().mainTexture=Normal;
 		}
 	}
-	int n=0;
+	int flashCount=0;
 	
 	private void SettingPanelClick(){
 		if(GameData.eventHandleFunction==null)
@@ -139,7 +139,7 @@ public class EventHandleFunction : MonoBehaviour {
 		GameData.eventHandleFunction.SetActiveRotate(true);
 		// The clicked button sits two levels below the panel root, so the grandparent is returned
 		// to the pool.
-		GamePool.despawn(panelGo.gameObject.transform.parent.gameObject.transform.parent.gameObject);
+		GamePool.despawn(panelGo.transform.parent.parent.gameObject);
 		// Map 6601 never chains a follow-up panel after closing.
 		if(GlobalPlayerInfo.instance.currentMapID == 6601)
 			return;
@@ -220,8 +220,8 @@ public class EventHandleFunction : MonoBehaviour {
 		CommonFunction.gamePointHandle(GamePointState.GIFT_COUNT);			
 		GameData.isDailyGift = false;
 		GameObject panel=InstantiateFunctionPanel("MasterSignPanel");
-		GameObject giftPageTitle=GameObjectUtil.findChild(panel,"btn_Login");
-		GameObjectUtil.hide(giftPageTitle.gameObject);
+		GameObject loginButton=GameObjectUtil.findChild(panel,"btn_Login");
+		GameObjectUtil.hide(loginButton);
 	}
 	
 	private void AchieveClick(){
@@ -274,24 +274,24 @@ public class EventHandleFunction : MonoBehaviour {
 		GameData.showGift = false;
 		CommonFunction.gamePointHandle(GamePointState.DAILY_TASK_COUNT);				
 		PlayerStoreData.Instance.isGiftTask=true;
-		bool temp = true;
-		bool temp2 = true;
-		bool temp3 = true;
+		bool noWenNiGun = true;
+		bool noSlayerGun = true;
+		bool noLolitaGun = true;
 		// Each flag stays true until the gun pack contains the matching gun (52, 31 or 41).
 		List<CharacterArmData> outfitList = PlayerStoreData.Instance.gunPack;
 		for(int i=0; i<outfitList.Count; i++)
 		{
 			if(outfitList[i].id == 52)
 			{
-				temp = false;
+				noWenNiGun = false;
 			}
 			if(outfitList[i].id == 31)
 			{
-				temp2 = false;
+				noSlayerGun = false;
 			}
 			if(outfitList[i].id == 41)
 			{
-				temp3 = false;
+				noLolitaGun = false;
 			}
 		}
 		// Gift types 0 and 1 take priority and show the first recharge panel regardless of heroes
@@ -301,17 +301,17 @@ public class EventHandleFunction : MonoBehaviour {
 			InstantiateFunctionPanel("FirstChongZhiView");
 		}
 		
-		else if(PlayerStoreData.Instance.charData[3].isLocked || temp)
+		else if(PlayerStoreData.Instance.charData[3].isLocked || noWenNiGun)
 		{
 			InstantiateFunctionPanel("WenNiGiftView");
 			CommonFunction.ShowRenderTextureRole(null,null,4,52,true);
 		}
-		else if(PlayerStoreData.Instance.charData[2].isLocked || temp2)
+		else if(PlayerStoreData.Instance.charData[2].isLocked || noSlayerGun)
 		{
 			InstantiateFunctionPanel("SlayerGiftView");
 			CommonFunction.ShowRenderTextureRole(null,null,3,31,true);
 		}
-		else if(PlayerStoreData.Instance.charData[1].isLocked || temp3)
+		else if(PlayerStoreData.Instance.charData[1].isLocked || noLolitaGun)
 		{
 			//显示萝莉的礼包
 			InstantiateFunctionPanel("LolitaGiftView");
@@ -1014,22 +1014,22 @@ public class EventHandleFunction : MonoBehaviour {
 	{
 		//点击签到按钮检查弹出新的英雄的礼包
 		PlayerStoreData.Instance.isGiftTask=false;
-		bool temp = true;
-		bool temp2 = true;
+		bool heroLocked = true;
+		bool gunMissing = true;
 		List<CharacterArmData> outfitList = PlayerStoreData.Instance.gunPack;
 		//萝莉礼包
 		if(!PlayerStoreData.Instance.charData[1].isLocked )
 		{
-			temp = false;
+			heroLocked = false;
 		}
 		for(int i=0; i<outfitList.Count; i++)
 		{
 			if(outfitList[i].id == 41)
 			{
-				temp2 = false;
+				gunMissing = false;
 			}
 		}
-				if(temp || temp2)
+				if(heroLocked || gunMissing)
 				{
 			Debug.Log("~~~~~~~~~~~~~~~~~萝莉礼包");
 					InstantiateFunctionPanel("LolitaGiftView");
@@ -1037,40 +1037,40 @@ public class EventHandleFunction : MonoBehaviour {
 					return;
 				}
 				//可洁的礼包
-				temp = true;
-				temp2 = true;
+				heroLocked = true;
+				gunMissing = true;
 		if(!PlayerStoreData.Instance.charData[2].isLocked)
 		{
-			temp = false;
+			heroLocked = false;
 		}
 		for(int i=0; i<outfitList.Count; i++)
 		{
 			if(outfitList[i].id == 31)
 			{
-				temp2 = false;
+				gunMissing = false;
 			}
 		}
-		if(temp || temp2)
+		if(heroLocked || gunMissing)
 		{
 			InstantiateFunctionPanel("SlayerGiftView");
 			CommonFunction.ShowRenderTextureRole(null,null,3,31,true);
 			return;
 		}
 		//文妮礼包
-		temp = true;
-		temp2 = true;
+		heroLocked = true;
+		gunMissing = true;
 		if(!PlayerStoreData.Instance.charData[3].isLocked)
 		{
-			temp = false;
+			heroLocked = false;
 		}
 		for(int i=0; i<outfitList.Count; i++)
 		{
 			if(outfitList[i].id == 52)
 			{
-				temp2 = false;
+				gunMissing = false;
 			}
 		}
-		if(temp || temp2)
+		if(heroLocked || gunMissing)
 		{
 			InstantiateFunctionPanel("WenNiGiftView");
 			CommonFunction.ShowRenderTextureRole(null,null,4,52,true);

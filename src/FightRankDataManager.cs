@@ -47,7 +47,6 @@ public class FightRankDataManager
 		string[] fightRankValues = null;
 		string[] fightRankDatas = null;
 		FightRankData fightRank = null;
-		FileStream fs = null;
 		// One NPC per CRLF-separated line; a line with fewer than three fields or a non-numeric
 		// value throws.
 		fightRankValues = textData.Split(new string[] {"\r\n"},StringSplitOptions.None);
@@ -61,7 +60,7 @@ public class FightRankDataManager
 				fightRankDatas = fightRankValues[i].Split(',');
 				fightRank = new FightRankData();
 				fightRank.rank = int.Parse(fightRankDatas[0]);
-				fightRank.name = @fightRankDatas[1];
+				fightRank.name = fightRankDatas[1];
 				fightRank.score = int.Parse(fightRankDatas[2]);
 				// The config has three columns; the starting score doubles as initScore, the base
 				// of the 20x cap.
@@ -124,7 +123,7 @@ public class FightRankDataManager
 						fightRankDatas = fightRankValues[i].Split(',');
 						fightRank = new FightRankData();
 						fightRank.rank = int.Parse(fightRankDatas[0]);
-						fightRank.name = @fightRankDatas[1];
+						fightRank.name = fightRankDatas[1];
 						fightRank.score = int.Parse(fightRankDatas[2]);
 						// Unlike the bundled config, the saved file carries initScore in a fourth
 						// column.
@@ -188,7 +187,6 @@ public class FightRankDataManager
 	public bool SaveFightRankToXml(FightRankData[] fightRankStaticDataSet)
 	{
 		CommonFunction.deleteAppointFile(FightRankFliePath);
-		String writeData = string.Empty;
 		StringBuilder builder = new StringBuilder();
 		for(int i=0,l=currentNPCCount-1; i<=l; i++)
 		{
@@ -320,8 +318,7 @@ public class FightRankDataManager
 			return 0;
 
 		float[] arr = new float[]{0.1f, 0.2f};
-		System.Random rd = random;
-		int index = rd.Next(0, arr.Length);
+		int index = random.Next(0, arr.Length);
 		float value = arr[index];
 		int deYu = (int)((20 - currentScore/initScore) * value * currentScore);
 		if(deYu < 0)
@@ -334,19 +331,18 @@ public class FightRankDataManager
 		if(targetNPCIndex < 0)
 			return;
 		float[] arr = new float[]{0.01f, 0.02f, 0.03f, 0.04f, 0.05f, 0.06f, 0.07f, 0.08f, 0.09f};
-		System.Random rd = random;
 		int index = 0;
 		float value = 0.01f;
 		FightRankData playerRankData = PlayerStoreData.Instance.playerFightRank;
 		if(playerRankData == null)
 			return;
-		index = rd.Next(0, arr.Length);
+		index = random.Next(0, arr.Length);
 		value = arr[index];
 		// Moves the NPC 1% to 9% of the way toward the player's score, adding 0.8 before
 		// truncation. A gap of 1000 at 5% gives 50. Nothing changes when the player is not ahead.
 		int deYu = (int)((playerRankData.score-fightRankList[targetNPCIndex].score) * value + 0.8);
 		if(deYu > 0)
-			fightRankList[targetNPCIndex].score = (int)(fightRankList[targetNPCIndex].score + deYu);
+			fightRankList[targetNPCIndex].score = fightRankList[targetNPCIndex].score + deYu;
 
 	}
 

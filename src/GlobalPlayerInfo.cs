@@ -121,8 +121,6 @@ public class GlobalPlayerInfo : MonoBehaviour
 		Screen.autorotateToLandscapeLeft = true;
 		Screen.autorotateToLandscapeRight = true;
 		
-        GameObject textScriptX = instance.gameObject;
-
         StaticGameScripts.LoadScriptResource( instance.Language);
 		
 		StartCoroutine(CheckNetwork.Instance.Check());
@@ -141,19 +139,19 @@ public class GlobalPlayerInfo : MonoBehaviour
 
         if (instance.payChannel == IAPPlugin.MobileJDPay)//移动基地关闭音效
         {
-            string notificationvalue = string.Empty;
+            string musicEnabled = string.Empty;
             using (AndroidJavaClass unityPlayer
                 = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
                 using (AndroidJavaObject currentActivity
                     = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    notificationvalue = currentActivity.Call<string>("getMusicEnabled");
-                    Debug.Log("音效开关：" + notificationvalue);
+                    musicEnabled = currentActivity.Call<string>("getMusicEnabled");
+                    Debug.Log("音效开关：" + musicEnabled);
                     // A "false" from the activity mutes both volumes. Otherwise, settings with
                     // both volumes at zero are replaced by defaults, undoing an earlier forced
                     // mute.
-                    if (notificationvalue == "false")
+                    if (musicEnabled == "false")
                     {
                         if (PlayerStoreData.Instance.settings != null)
                             PlayerStoreData.Instance.settings.setVoiceZero();

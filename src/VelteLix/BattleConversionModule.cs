@@ -373,7 +373,6 @@ public class BattleConversionModule : MonoModuleInterface
             }
         }
 
-        GameObject obj = _root.PayPanelScrollView.gameObject;
         UIScrollView scrollView = _root.PayPanelScrollView.GetComponent<UIScrollView>();
         Vector3 moveV3 = Vector3.zero;
         if (isMoney)
@@ -423,31 +422,31 @@ public class BattleConversionModule : MonoModuleInterface
         _root.addGoEvent(converItem.gameObject, Events.MOUSE_CLICK, buyClick);
     }
 
-    private ConversionItemInfo CreateConversionItemInfo(int ItemId, int DiamondIndex, int i, ConversionItemType itemType)
+    private ConversionItemInfo CreateConversionItemInfo(int ItemId, int packIndex, int i, ConversionItemType itemType)
     {
         ConversionItemInfo commodityItem = new ConversionItemInfo();
         commodityItem.ItemId = ItemId;
-        commodityItem.ArrayId = DiamondIndex;
+        commodityItem.ArrayId = packIndex;
         commodityItem.ItemType = itemType;
         switch (GlobalPlayerInfo.instance.Language)
         {
             case ScriptLanguage.Chinese:
-                commodityItem.PayTokenCount = CsConst.CommodityMoneyCh[DiamondIndex].ToString();
+                commodityItem.PayTokenCount = CsConst.CommodityMoneyCh[packIndex].ToString();
                 break;
             case ScriptLanguage.English:
-                commodityItem.PayTokenCount = CsConst.CommodityMoneyEn[DiamondIndex].ToString();
+                commodityItem.PayTokenCount = CsConst.CommodityMoneyEn[packIndex].ToString();
                 break;
             case ScriptLanguage.Arabic:
-                commodityItem.PayTokenCount = CsConst.CommodityMoneyCh[DiamondIndex].ToString();
+                commodityItem.PayTokenCount = CsConst.CommodityMoneyCh[packIndex].ToString();
                 break;
         }
 
         if (itemType == ConversionItemType.BUY_DIAMOND)
         {
             commodityItem.SellTokenIcon = "bg_diamond";
-            commodityItem.MainTokenIcon = "bg_stone" + (DiamondIndex + 1);
-            commodityItem.givingMoney = CsConst.CommodityDiamondNum[DiamondIndex] - CsConst.PayDiamondForGold[DiamondIndex] * 10;
-            commodityItem.gainedMoney = CsConst.PayDiamondForGold[DiamondIndex] * 10;
+            commodityItem.MainTokenIcon = "bg_stone" + (packIndex + 1);
+            commodityItem.givingMoney = CsConst.CommodityDiamondNum[packIndex] - CsConst.PayDiamondForGold[packIndex] * 10;
+            commodityItem.gainedMoney = CsConst.PayDiamondForGold[packIndex] * 10;
             if (i == PlayerStoreData.Instance.LocateItem && PlayerStoreData.Instance.LocateItem != -1)
             {
                 commodityItem.SelectState = true;
@@ -461,9 +460,9 @@ public class BattleConversionModule : MonoModuleInterface
         else if (itemType == ConversionItemType.BUY_GOLD)
         {
             commodityItem.SellTokenIcon = "bg_gold";
-            commodityItem.MainTokenIcon = "bg_gold" + (DiamondIndex + 1);
-            commodityItem.givingMoney = CsConst.CommodityGoldNum[DiamondIndex] - CsConst.PayDiamondForGold[DiamondIndex] * 1000;
-            commodityItem.gainedMoney = CsConst.PayDiamondForGold[DiamondIndex] * 1000;
+            commodityItem.MainTokenIcon = "bg_gold" + (packIndex + 1);
+            commodityItem.givingMoney = CsConst.CommodityGoldNum[packIndex] - CsConst.PayDiamondForGold[packIndex] * 1000;
+            commodityItem.gainedMoney = CsConst.PayDiamondForGold[packIndex] * 1000;
         }
         return commodityItem;
     }

@@ -24,7 +24,7 @@ namespace VelteLix
                 }
             }
 			catch(System.Exception e){
-                Debug.Log(e.StackTrace.ToString());
+                Debug.Log(e.StackTrace);
 			}
 			// This returns true even after an exception or a failed reply, so the order always
 			// counts as handled.

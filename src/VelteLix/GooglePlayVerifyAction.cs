@@ -33,7 +33,7 @@ namespace VelteLix
 			}
 			catch(System.Exception e)
 			{
-                Debug.Log(e.StackTrace.ToString());
+                Debug.Log(e.StackTrace);
 			}
 			return true;
 		}

@@ -23,7 +23,7 @@ namespace VelteLix{
                 PlayerStoreData.Instance.SaveData();
 			}
 			catch(System.Exception e){
-                Debug.Log(e.StackTrace.ToString());
+                Debug.Log(e.StackTrace);
 			}
 			return true;
 		}

@@ -35,7 +35,7 @@ namespace VelteLix
 					}
 				}
 			}catch(Exception e){
-				UnityEngine.Debug.Log(e.StackTrace.ToString());
+				UnityEngine.Debug.Log(e.StackTrace);
 			}
 			// Returns true even when handling throws; false only when the reply is not a
 			// MoreGameRecvBean.

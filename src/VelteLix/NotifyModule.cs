@@ -173,8 +173,7 @@ namespace VelteLix
             else if (m_vFinishNotify.Count > 0)
             {
                 _root.FinishNotifyContainer.SetActive(true);
-                FinishNotify finishTask = null;
-                finishTask = m_vFinishNotify[0];
+                FinishNotify finishTask = m_vFinishNotify[0];
                 // Notices are shown in arrival order. Each one is removed before it is displayed,
                 // so it is shown only once.
                 m_vFinishNotify.RemoveAt(0);

@@ -3,7 +3,7 @@ using System;
 namespace VelteLix
 {
 	/// <summary>
-	/// Answer of "rankHandler": the power ranking goes to RankModule.refreshSkillItemList.
+	/// Answer of "rankHandler": the power ranking goes to RankModule.refreshRankList.
 	/// </summary>
 	public class RankAction : ServerOrderProcess
 	{
@@ -15,7 +15,7 @@ namespace VelteLix
 				if (recvBean == null)
 					return false;
 				if (recvBean.success == "Y" && recvBean.rankList != null)
-					RankModule.instance.refreshSkillItemList(recvBean.rankList);
+					RankModule.instance.refreshRankList(recvBean.rankList);
 			}catch(Exception e){
 				UnityEngine.Debug.Log(e.Message + "\n" + e.StackTrace);
 			}

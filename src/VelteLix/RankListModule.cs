@@ -153,7 +153,7 @@ namespace VelteLix
                     // many rows as the server returns entries.
                     data.DiamondCount = StaticGameData.RankGiftDatas[index].diamond.ToString();
 
-                    data.KillPoint = ranking.score.ToString(); ;
+                    data.KillPoint = ranking.score.ToString();
                     GameObject go = GamePool.instance.createGameObject("RankListItem", true, null);
                     GameObjectUtil.show(go);
                     // index is incremented here, after naming the row, so the position below uses
@@ -228,7 +228,7 @@ namespace VelteLix
             }
 
             ranking.SettingShowWord(ranking.PlayerName, data.PlayerName);
-            ranking.SettingShowWord(ranking.KillPoint, data.KillPoint.ToString());
+            ranking.SettingShowWord(ranking.KillPoint, data.KillPoint);
 
             ranking.SettingShowWord(ranking.diamondCount, data.DiamondCount);
         }
@@ -267,8 +267,6 @@ namespace VelteLix
             ItemDisplayOrHide disOrHide = _root.UIGridFightRankItem.GetComponent<ItemDisplayOrHide>();
             disOrHide.items = new List<GameObject>();
             UnityEngine.Debug.Log("根据服务器返回数据初始化排行榜+当前排行榜数据量：" + datas.Count + " name:" + gameObject.name);
-            int index = 0;
-            FightRankData fightRankBean = null;
 
             // When the player ranks below 20th, a placeholder row with rank 0 is placed after the
             // first ten entries, and later entries shift down one slot. This branch needs at least

@@ -74,7 +74,7 @@ namespace VelteLix
 
         /// <summary>
         /// Asks the server for the ranking. The reply is expected to arrive through
-        /// refreshSkillItemList.
+        /// refreshRankList.
         /// </summary>
         private void queryRank()
         {
@@ -87,7 +87,7 @@ namespace VelteLix
         /// Replaces the visible rows with one per server entry, showing 1-based positions in list
         /// order.
         /// </summary>
-        public void refreshSkillItemList(List<FightRankBean> fightRankList)
+        public void refreshRankList(List<FightRankBean> fightRankList)
         {
             RankItemBean item = null;
             FightRankBean rankBean = null;

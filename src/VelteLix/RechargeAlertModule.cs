@@ -167,7 +167,6 @@ namespace VelteLix
             GameObjectUtil.hide(_root.icon_BG.gameObject);
             GameObjectUtil.hide(_root.moneyLabel.gameObject);
 
-            int _need_sprite = commodityIndex + 1;
             rechargeIndex = commodityIndex;
             rechargeDiamond = buyDiam;
             _root.Tu_BG.spriteName = "buyGoodsAlert";

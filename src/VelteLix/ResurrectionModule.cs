@@ -89,7 +89,7 @@ namespace VelteLix
             // endless mode it ends the challenge instead.
             if (!isEndless)
             {
-                base.enabled = false;
+                enabled = false;
 
                 if (SceneTalkManager.instance.battleSceneManager)
                 {
@@ -168,7 +168,7 @@ namespace VelteLix
 
         public void bornAgainHandle()
         {
-            base.enabled = false;            
+            enabled = false;            
             if (SceneTalkManager.instance.battleSceneManager)
             {
                 SceneTalkManager.instance.battleSceneManager.OnPlayerRebirth();
@@ -248,10 +248,10 @@ namespace VelteLix
         }
         public void showDiamond(int DiaNum)
         {
-            string wwwStrLenth = StaticGameScripts.GetSceneScript("Shop").GetScript("onlyneed");
+            string onlyNeedText = StaticGameScripts.GetSceneScript("Shop").GetScript("onlyneed");
             // The shown price is the player's revive cost plus the extra accumulated in endless
             // mode. For example, with a cost of 10 after two revives it shows 50.
-            _root.Lab_Str.text = wwwStrLenth + (DiaNum + diamondsNum);
+            _root.Lab_Str.text = onlyNeedText + (DiaNum + diamondsNum);
         }
         public PlayerController characterController
         {

@@ -225,10 +225,9 @@ namespace VelteLix
             _root.btnMusic.gameObject.SetActive(false);
             _root.btnSound.gameObject.SetActive(false);
             _root.QieHuanLabel.text = StaticGameScripts.GetSceneScript("Setting").GetScript("Setting");
-            string channelCn = string.Empty;
             // The channel label is built as channel name, " - ", channel ID, both read from the
             // Android activity each time the page opens.
-            channelCn = CommonFunction.CallAndroidMethod("getMMChannelCN");
+            string channelCn = CommonFunction.CallAndroidMethod("getMMChannelCN");
             channelCn = channelCn + " - " + CommonFunction.CallAndroidMethod("getMMChannelID");
             _root.ChannelLabel.text = channelCn;
         }
