@@ -172,7 +172,7 @@ public class IPayForUnlockAgent : MonoBehaviour {
             }
         }
 
-        if (endlessTask >= 3) {
+        if (endlessTask >= TaskModule.TASK_COUNT) {
             return true;
         }
 

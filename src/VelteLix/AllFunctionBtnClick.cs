@@ -44,7 +44,7 @@ namespace VelteLix
                     endlessTask++;
                 }
             }
-            if (endlessTask < 3)
+            if (endlessTask < TaskModule.TASK_COUNT)
             {
                 TaskModule.Instance.RandomTaskByMapId(CsConst.ENDLESS_MAPID);
             }
