@@ -43,8 +43,7 @@ public static class Scenes
         Player.RegisterLevel("SelectHero", SelectHero);
         foreach (string level in emptyLevels)
         {
-            string name = level;
-            Player.RegisterLevel(name, () => { Camera(); Debug.Log("Level " + name + " is not part of this code: it loads empty."); });
+            Player.RegisterLevel(level, () => { Camera(); Debug.Log("Level " + level + " is not part of this code: it loads empty."); });
         }
         Camera();
         GameObject global = new GameObject("GlobalPlayerInfo");

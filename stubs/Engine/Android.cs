@@ -40,7 +40,7 @@ namespace UnityEngine
             string answer = null;
             switch (method)
             {
-                case "GetDeviceID": case "getDeviceID": case "getDeviceId": answer = DeviceId; break;
+                case "GetDeviceID": answer = DeviceId; break;
                 case "getMusicEnabled": answer = "true"; break;
             }
             if (type == typeof(string)) return answer ?? "";
@@ -53,7 +53,7 @@ namespace UnityEngine
     {
         internal readonly string className;
 
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className) { this.className = className; }
 
         public void Call(string methodName, params object[] args) { AndroidDevice.Answer(className, methodName, args ?? new object[0], null); }
         public T Call<T>(string methodName, params object[] args) { return (T)AndroidDevice.Answer(className, methodName, args ?? new object[0], typeof(T)); }

@@ -46,7 +46,7 @@ namespace UnityEngine
             waitFor = routine.Current;
             frameYielded = Time.frameCount;
             if (waitFor is WaitForSeconds w) resumeAt = Time.now + w.seconds;
-            else if (waitFor is IEnumerator nested) waitFor = owner.StartCoroutine(nested) ?? (object)null;
+            else if (waitFor is IEnumerator nested) waitFor = owner.StartCoroutine(nested);
         }
     }
 }

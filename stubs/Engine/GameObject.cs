@@ -5,8 +5,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -16,14 +14,12 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             isTemplate = Player.buildingTemplate;
             _transform = (Transform)Attach(new Transform());
             if (!isTemplate) Player.objects.Add(this);
-            foreach (Type t in components) AddComponent(t);
         }
 
         public Transform transform { get { return _transform; } }
@@ -75,16 +71,15 @@ namespace UnityEngine
                 foreach (GameObject g in child.gameObject.SelfAndDescendants()) yield return g;
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName) { SendMessage(methodName, null); }
+        public void SendMessage(string methodName, object value)
         {
             // Unity sends to every script on the object (enabled or not), but not to inactive objects.
             bool received = false;
             if (activeInHierarchy)
                 foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToArray())
                     received |= mb.Message(methodName, value, true);
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
                 Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
         }
 

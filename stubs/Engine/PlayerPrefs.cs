@@ -12,7 +12,7 @@ namespace UnityEngine
 
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
-        // Each value is kept with its kind: "s:", "i:" or "f:".
+        // Each value is kept with its kind ("s:" for strings).
         static Dictionary<string, string> Values
         {
             get

@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.Transform: the hierarchy and local/world position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public sealed class Transform : Component, IEnumerable
+    public sealed class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         internal Transform parentT;
@@ -42,7 +41,6 @@ namespace UnityEngine
 
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         // A direct child by name, or a path "a/b/c" below this transform (inactive children too).
         public Transform Find(string n)

@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
-    public struct ObscuredInt : IEquatable<ObscuredInt>, IFormattable
+    public struct ObscuredInt
     {
         int currentCryptoKey;
         int hiddenValue;
@@ -20,10 +20,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
         public static implicit operator int(ObscuredInt value) { return value.Value; }
 
-        public bool Equals(ObscuredInt other) { return Value == other.Value; }
-        public override bool Equals(object obj) { return obj is ObscuredInt o && Equals(o); }
-        public override int GetHashCode() { return Value.GetHashCode(); }
         public override string ToString() { return Value.ToString(); }
-        public string ToString(string format, IFormatProvider provider) { return Value.ToString(format, provider); }
     }
 }

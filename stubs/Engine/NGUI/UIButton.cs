@@ -1,12 +1,7 @@
-// Stand-in for NGUI's UIButtonColor, UIButton and UIImageButton: the state sprite names; the normal one is shown on the sprite.
+// Stand-in for NGUI's UIButton and UIImageButton: the state sprite names; the normal one is shown on the sprite.
 using UnityEngine;
 
-public class UIButtonColor : MonoBehaviour
-{
-    public GameObject tweenTarget;
-}
-
-public class UIButton : UIButtonColor
+public class UIButton : MonoBehaviour
 {
     [SerializeField] string mNormalSprite;
     public string pressedSprite, hoverSprite, disabledSprite;
@@ -18,7 +13,7 @@ public class UIButton : UIButtonColor
         set
         {
             mNormalSprite = value;
-            UISprite sprite = (tweenTarget != null ? tweenTarget : gameObject).GetComponent<UISprite>();
+            UISprite sprite = GetComponent<UISprite>();
             if (sprite != null) sprite.spriteName = value;
         }
     }

@@ -1,16 +1,13 @@
-// Stand-in for NGUI's UIEventListener: turns the OnClick / OnPress messages an object receives into delegate calls.
+// Stand-in for NGUI's UIEventListener: turns the OnClick messages an object receives into delegate calls.
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
-    public delegate void BoolDelegate(GameObject go, bool state);
 
     public VoidDelegate onClick;
-    public BoolDelegate onPress;
 
     void OnClick() { if (onClick != null) onClick(gameObject); }
-    void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
 
     public static UIEventListener Get(GameObject go)
     {
