@@ -279,11 +279,10 @@ public class FightRankDataManager
 		int len = list.Count*10/100;
 		List<int> copyList = new List<int>(list);
 		List<int> getItemsList = new List<int>();
-		System.Random rd = new System.Random();
 		for(int i = 0; i < len; i++)
 		{
 			if(copyList.Count > 0){
-				int index = rd.Next(0, copyList.Count);
+				int index = random.Next(0, copyList.Count);
 				getItemsList.Add(copyList[index]);
 				copyList.RemoveAt(index);
 			}else{
@@ -297,7 +296,7 @@ public class FightRankDataManager
 		for(int i = 0; i < len; i++)
 		{
 			if(copyList.Count > 0){
-				int index = rd.Next(0, copyList.Count);
+				int index = random.Next(0, copyList.Count);
 				getItemsList.Add(copyList[index]);
 				copyList.RemoveAt(index);
 			}else{

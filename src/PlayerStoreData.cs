@@ -606,11 +606,11 @@ public class PlayerStoreData
         if (consumptionType == ConsumptionType.Null) {//设置初值
             goldObsInt = goldNum;
         } else {
-            // The backup keeps the new total.
-            PlayerStoreData.backUpMoneyData.Glod = goldObsInt + goldNum;
             // Other types add goldNum as a signed change. Spending passes a negative number, for
             // example -300 for a 300-gold purchase.
             goldObsInt += goldNum;
+            // The backup keeps the new total.
+            PlayerStoreData.backUpMoneyData.Glod = goldObsInt;
             if (onGoldChanged != null)
             {
                 onGoldChanged(goldObsInt);
@@ -677,9 +677,9 @@ public class PlayerStoreData
         }
         else
         {
-            // The diamond backup likewise holds the new total.
-            PlayerStoreData.backUpMoneyData.Diamond = diamondObsInt + diamondNum;
             diamondObsInt += diamondNum;
+            // The diamond backup likewise holds the new total.
+            PlayerStoreData.backUpMoneyData.Diamond = diamondObsInt;
             if (onDiamondChanged != null)
             {
                 onDiamondChanged(diamondObsInt);

@@ -143,9 +143,11 @@ namespace VelteLix
         /// </summary>
         void bornLuoji(bool showFlag)
         {
+            // At least BASE_RESURRECTION_COST is charged even when the displayed cost is lower.
+            int cost = Mathf.Max(CsConst.BASE_RESURRECTION_COST, playerStatistics.ResurrectionDiamond);
             // If the player cannot afford the revive, the purchase panel opens, and BuyType.Born
             // marks that panel as being for the revive.
-            if (Mathf.Max(CsConst.BASE_RESURRECTION_COST, playerStatistics.ResurrectionDiamond) > PlayerStoreData.Instance.Diamond)
+            if (cost > PlayerStoreData.Instance.Diamond)
             {
                 bornZhiFu = true;
                 GameData.buyTypeGlobal = BuyType.Born;
@@ -153,9 +155,7 @@ namespace VelteLix
             }
             else
             {
-                // At least BASE_RESURRECTION_COST is charged even when the displayed cost is
-                // lower.
-                PlayerStoreData.Instance.setDiamond(-Mathf.Max(CsConst.BASE_RESURRECTION_COST, playerStatistics.ResurrectionDiamond), PlayerStoreData.ConsumptionType.Born, "复活");
+                PlayerStoreData.Instance.setDiamond(-cost, PlayerStoreData.ConsumptionType.Born, "复活");
                 bornAgainHandle();
             }
             PlayerStoreData.Instance.SaveData();
